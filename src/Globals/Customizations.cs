@@ -1,0 +1,43 @@
+using System.Windows.Forms;
+
+namespace Weltador.Application.Prjmsp.Globals
+{
+    public static class Customizations
+    {
+        /// <summary>
+        /// Runs for every message a form passes to DefWndProc. Any message other than
+        /// BUTTON_DOWN_CODE restores full opacity.
+        /// </summary>
+        public static void DefaultWindowProcedureCommon(this Form form, Message windowMessage)
+        {
+            if (form != null)
+            {
+                var isLMouseDown = false;
+
+                if (windowMessage.Msg == Const.OpacityConst.BUTTON_DOWN_CODE)
+                {
+                    isLMouseDown = true;
+                }
+                else if (windowMessage.Msg == Const.OpacityConst.BUTTON_UP_CODE)
+                {
+                    isLMouseDown = false;
+                }
+                if (isLMouseDown && windowMessage.Msg == Const.OpacityConst.WM_MOVING)
+                {
+                    // Opacity is only written when it differs, since this runs on every message.
+                    if (form.Opacity != Const.OpacityConst.OPACITY_MIN)
+                    {
+                        form.Opacity = Const.OpacityConst.OPACITY_MIN;
+                    }
+                }
+                else if (!isLMouseDown)
+                {
+                    if (form.Opacity != 1.0)
+                    {
+                        form.Opacity = 1.0;
+                    }
+                }
+            }
+        }
+    }
+}
