@@ -274,7 +274,7 @@ namespace Weltador.Application.Prjmsp.Data
         /// </summary>
         private static EarlyDatesStructure GetWeltadorProjectPlanDates(string projectID)
         {
-            dynamic projectIDArg = new { ProjectId = projectID };
+            dynamic projectIDArg = new { projectId = projectID };
             return EntityService<EarlyDatesStructure>.CallUnboundFunction(Enums.EntityType.MspProject, "GetEarlyDates", projectIDArg);
         }
 

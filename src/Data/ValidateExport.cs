@@ -399,7 +399,7 @@ namespace Weltador.Application.Prjmsp.Data
 
                 if (exportResources || exportResourceAssignments)
                 {
-                    System.Collections.Generic.List<Resource> ResourceList = utility.Msp.GetResourceList();
+                    System.Collections.Generic.List<Microsoft.Office.Interop.MSProject.Resource> ResourceList = utility.Msp.GetResourceList();
                     // Initials are upper-cased in the plan itself, so duplicates ignore the case
                     // of the initials. Text1 is still compared with its case.
                     ResourceList.Where(r => !string.IsNullOrWhiteSpace(r.Initials) && !string.IsNullOrWhiteSpace(r.Text1)).ToList().ForEach(r => r.Initials = r.Initials.ToUpper());

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Weltador.Application.Prjmsp.Entities;
-using Weltador.Application.Prjmsp.Globals.Enums;
+using static Weltador.Application.Prjmsp.Globals.Enums;
 using Weltador.Application.Prjmsp.Properties;
 using Weltador.Application.Prjmsp.Services;
 

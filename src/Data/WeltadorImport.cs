@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using Weltador.Application.Prjmsp.Services;
-using Weltador.Application.Prjmsp.Globals.Enums;
+using static Weltador.Application.Prjmsp.Globals.Enums;
 
 namespace Weltador.Application.Prjmsp.Data
 {

@@ -3,7 +3,7 @@ using Weltador.Application.Prjmsp.Services;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Weltador.Application.Prjmsp.Globals.Enums;
+using static Weltador.Application.Prjmsp.Globals.Enums;
 
 namespace Weltador.Application.Prjmsp.Data
 {
@@ -62,7 +62,7 @@ namespace Weltador.Application.Prjmsp.Data
             {
                 // The help address is built from the service connection string, so it follows
                 // whichever server the user signed in to.
-                String response = Authentication.ODataConnectionInfo.ConnectionString + "/ifsdoc/documentation/en/";
+                String response = Services.Authentication.ODataConnectionInfo.ConnectionString + "/ifsdoc/documentation/en/";
                 return response;
             }
             catch (Exception ex)

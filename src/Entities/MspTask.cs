@@ -1,4 +1,3 @@
-using Weltador.Application.Prjmsp.Globals.Helpers;
 using Microsoft.Office.Interop.MSProject;
 using System;
 

@@ -1,4 +1,3 @@
-using Weltador.Application.Prjmsp.Globals.Helpers;
 
 namespace Weltador.Application.Prjmsp.Entities
 {

@@ -1,4 +1,3 @@
-using Weltador.Application.Prjmsp.Globals.Helpers;
 using System;
 
 namespace Weltador.Application.Prjmsp.Entities

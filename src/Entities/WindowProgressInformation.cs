@@ -1,4 +1,4 @@
-using Weltador.Application.Prjmsp.Globals.Enums;
+using static Weltador.Application.Prjmsp.Globals.Enums;
 
 namespace Weltador.Application.Prjmsp.Entities
 {

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Weltador.Application.Prjmsp.Data;
 using Weltador.Application.Prjmsp.Entities;
 using Weltador.Application.Prjmsp.Globals;
-using Weltador.Application.Prjmsp.Globals.Enums;
+using static Weltador.Application.Prjmsp.Globals.Enums;
 using Weltador.Application.Prjmsp.Properties;
 
 namespace Weltador.Application.Prjmsp.Forms

@@ -965,6 +965,15 @@ namespace Weltador.Application.Prjmsp.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The user name or password is not valid..
+        /// </summary>
+        public static string LoginInvalidUser {
+            get {
+                return ResourceManager.GetString("LoginInvalidUser", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Message!.
         /// </summary>
         public static string Message {
