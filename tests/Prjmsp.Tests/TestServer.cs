@@ -49,6 +49,8 @@ namespace Prjmsp.Tests
          host.Start(port);
          Url = "http://127.0.0.1:" + port;
          ODataConnectionInfo.ConnectionString = Url;
+         // A new plan saved by the stand-in goes to the working directory.
+         Environment.CurrentDirectory = Path.GetTempPath();
       }
 
       /// <summary>Signs in as Authenticate does after its dialog; returns the token answer.</summary>
