@@ -300,7 +300,7 @@ namespace Weltador.Application.Prjmsp.Data
                 Task TDR = TaskList.FirstOrDefault(T => string.IsNullOrWhiteSpace(T.Name));
                 if (TDR != null)
                 {
-                    string message = string.Format(WELTADORValidationMessages.ExportNeedTaskDescription, TDR.OutlineNumber);
+                    string message = string.Format(WELTADORValidationMessages.ExportNeedTaskDescription, TDR.OutlineNumber, TDR.Text1, TDR.Text2);
                     MessageBox.Show(message, Resources.MbTitleExport, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
                 }
@@ -371,7 +371,7 @@ namespace Weltador.Application.Prjmsp.Data
 
                 if (DUP2 != null)
                 {
-                    string message = string.Format(WELTADORValidationMessages.ExportTwoActError, DUP2.SubProject.SubProject, DUP2.SubProject.ActivityNo);
+                    string message = string.Format(WELTADORValidationMessages.ExportTwoActError, TaskList.First(TL => TL.Text1.ToUpper() == DUP2.SubProject.SubProject && TL.Text2.ToUpper() == DUP2.SubProject.ActivityNo).OutlineNumber, DUP2.SubProject.SubProject, DUP2.SubProject.ActivityNo);
                     MessageBox.Show(message, Resources.MbTitleExport, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
                 }

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
@@ -96,7 +97,7 @@ namespace Prjmsp.Tests
                {
                   if (form.Visible)
                   {
-                     Texts.Enqueue(string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text)) + form.Tag);
+                     Texts.Enqueue(string.Join(" ", form.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(form))));
                      form.DialogResult = answer;
                   }
                }));
