@@ -26,13 +26,8 @@ namespace Prjmsp.Tests
    {
       internal static Application OpenSample()
       {
-         string root = Path.GetDirectoryName(typeof(ExportTests).Assembly.Location);
-         while (!File.Exists(Path.Combine(root, "Prjmsp.sln")))
-         {
-            root = Path.GetDirectoryName(root);
-         }
          string plan = Path.GetTempFileName();
-         File.Copy(Path.Combine(root, "stubs", "MSProject", "sample-plan.json"), plan, true);
+         File.Copy(Path.Combine(TestServer.Root(), "stubs", "MSProject", "sample-plan.json"), plan, true);
          var application = new Application();
          application.FileOpen(plan);
          return application;

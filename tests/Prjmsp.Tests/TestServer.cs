@@ -32,12 +32,7 @@ namespace Prjmsp.Tests
 
       internal TestServer(Action<JObject> changeData = null, int tokenLifetimeSeconds = 3600)
       {
-         string root = Path.GetDirectoryName(typeof(TestServer).Assembly.Location);
-         while (!File.Exists(Path.Combine(root, "Prjmsp.sln")))
-         {
-            root = Path.GetDirectoryName(root);
-         }
-         JObject data = JObject.Parse(File.ReadAllText(Path.Combine(root, "stubs", "WeltadorServer", "data.json")));
+         JObject data = JObject.Parse(File.ReadAllText(Path.Combine(Root(), "stubs", "WeltadorServer", "data.json")));
          changeData?.Invoke(data);
          dataFile = Path.GetTempFileName();
          File.WriteAllText(dataFile, data.ToString());
@@ -52,6 +47,17 @@ namespace Prjmsp.Tests
          ODataConnectionInfo.ConnectionString = Url;
          // A new plan saved by the stand-in goes to the working directory.
          Environment.CurrentDirectory = Path.GetTempPath();
+      }
+
+      /// <summary>The checkout's root folder.</summary>
+      internal static string Root()
+      {
+         string root = Path.GetDirectoryName(typeof(TestServer).Assembly.Location);
+         while (!File.Exists(Path.Combine(root, "Prjmsp.sln")))
+         {
+            root = Path.GetDirectoryName(root);
+         }
+         return root;
       }
 
       /// <summary>Signs in as Authenticate does after its dialog; returns the token answer.</summary>
