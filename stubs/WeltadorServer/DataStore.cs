@@ -230,6 +230,21 @@ namespace WeltadorServer
          return dates;
       }
 
+      /// <summary>A row sent again under the same key replaces the earlier one in its place.</summary>
+      private static void AddOrReplace(List<JObject> rows, Dictionary<string, int> indexByKey, string key, JObject row)
+      {
+         int index;
+         if (indexByKey.TryGetValue(key, out index))
+         {
+            rows[index] = row;
+         }
+         else
+         {
+            indexByKey[key] = rows.Count;
+            rows.Add(row);
+         }
+      }
+
       /// <summary>The stored text of the earliest (sign -1) or latest (sign 1) date of a field.</summary>
       private static string Extreme(List<JObject> rows, string field, int sign)
       {
@@ -398,17 +413,7 @@ namespace WeltadorServer
          var sentIndex = new Dictionary<string, int>();
          foreach (JObject row in Staged(project, "MspTaskSet"))
          {
-            string key = Key(Str(row, "SubprojectId"), Str(row, "ActivityNo"));
-            int index;
-            if (sentIndex.TryGetValue(key, out index))
-            {
-               sent[index] = row;
-            }
-            else
-            {
-               sentIndex[key] = sent.Count;
-               sent.Add(row);
-            }
+            AddOrReplace(sent, sentIndex, Key(Str(row, "SubprojectId"), Str(row, "ActivityNo")), row);
          }
          if (sent.Count == 0)
          {
@@ -645,17 +650,7 @@ namespace WeltadorServer
                ["DependencyTypeDb"] = Str(row, "DependencyTypeDb") ?? Str(row, "DependencyType"),
                ["LagInHours"] = Number(Num(row, "LagInHours") ?? 0),
             };
-            string pair = Key(Str(link, "PredecessorActivitySeq"), Str(link, "SuccessorActivitySeq"));
-            int index;
-            if (byPair.TryGetValue(pair, out index))
-            {
-               links[index] = link;
-            }
-            else
-            {
-               byPair[pair] = links.Count;
-               links.Add(link);
-            }
+            AddOrReplace(links, byPair, Key(Str(link, "PredecessorActivitySeq"), Str(link, "SuccessorActivitySeq")), link);
          }
          if (links.Count == 0 && Staged(project, "MspActivityDependencySet").Count == 0)
          {
