@@ -11,11 +11,14 @@ namespace Weltador.Application.Prjmsp
    /// </summary>
    public class Ribbon
    {
-      private Microsoft.Office.Interop.MSProject.Application application;
+      private Manager manager;
 
+      /// <summary>
+      /// The Manager is created with the ribbon, so the resource culture is picked before any dialog reads it.
+      /// </summary>
       public Ribbon(Microsoft.Office.Interop.MSProject.Application application)
       {
-         this.application = application;
+         manager = new Manager(application);
       }
 
       /// <summary>
@@ -58,7 +61,7 @@ namespace Weltador.Application.Prjmsp
       {
          try
          {
-            new Manager(application).ImportFromWeltador();
+            manager.ImportFromWeltador();
          }
          catch (Exception ex)
          {
@@ -70,7 +73,7 @@ namespace Weltador.Application.Prjmsp
       {
          try
          {
-            new Manager(application).ExportToWeltador();
+            manager.ExportToWeltador();
          }
          catch (Exception ex)
          {

@@ -153,7 +153,8 @@ namespace Weltador.Application.Prjmsp.Data
 
                             if(!string.IsNullOrWhiteSpace(tooLongActivityNo))
                             {
-                                string message = string.Format(WELTADORValidationMessages.ExportActivityLongError, tooLongActivityNo);
+                                Task TLA = utility.Msp.GetTaskList().First(T => T.Text2 == tooLongActivityNo);
+                                string message = string.Format(WELTADORValidationMessages.ExportActivityLongError, TLA.OutlineNumber, TLA.Text1, TLA.Text2);
                                 MessageBox.Show(message, Resources.MbTitleExport, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                             }
 
@@ -326,7 +327,7 @@ namespace Weltador.Application.Prjmsp.Data
                 Task ALO = TaskList.FirstOrDefault(T => T.Text2.Length > 10);
                 if (ALO != null)
                 {
-                    string message = string.Format(WELTADORValidationMessages.ExportActivityLongError, ALO.Text2);
+                    string message = string.Format(WELTADORValidationMessages.ExportActivityLongError, ALO.OutlineNumber, ALO.Text1, ALO.Text2);
                     MessageBox.Show(message, Resources.MbTitleExport, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
                 }

@@ -140,12 +140,18 @@ namespace Prjmsp.Tests
             unnamed.FileSave();
             Assert.Equal(DialogResult.Abort, Validate(unnamed, "PRJ200"));
 
+            Application longActivity = OpenSample();
+            longActivity.ActiveProject.Tasks.Cast<Task>().ElementAt(1).Text2 = "A1234567890";
+            longActivity.FileSave();
+            Assert.Equal(DialogResult.Abort, Validate(longActivity, "PRJ200"));
+
             string[] texts = answer.Texts.ToArray();
-            Assert.Equal(4, texts.Length);
+            Assert.Equal(5, texts.Length);
             Assert.Contains(Resources.ExportErrorNothingToExport, texts[0]);
             Assert.Contains(string.Format(Resources.ExportProjNotExistsWeltador, "NOPE"), texts[1]);
             Assert.Contains("AB", texts[2]);
             Assert.Contains(string.Format(Resources.ExportNeedTaskDescription, "1.2", "SP1", "A20"), texts[3]);
+            Assert.Contains(string.Format(Resources.ExportActivityLongError, "1.1", "SP1", "A1234567890"), texts[4]);
          }
       }
 
