@@ -74,7 +74,7 @@ namespace Weltador.Application.Prjmsp
       /// <summary>
       /// Shows the wizard modally and then, on OK, the progress form. For imports, AutoLevel and
       /// calculation are switched off after the wizard closes and restored in finally, even when an
-      /// exception is thrown.
+      /// exception is thrown, or when a modeless progress form closes.
       /// </summary>
       private void LoadWizard(Enums.WizardType wizardType)
       {
@@ -83,6 +83,7 @@ namespace Weltador.Application.Prjmsp
          // Captured before the try so the finally block can restore the user's own AutoLevel
          // value.
          bool initialAutoLevel = (myApplication as _MSProject).AutoLevel;
+         bool restoreOnClose = false;
 
          try
          {
@@ -107,8 +108,8 @@ namespace Weltador.Application.Prjmsp
                frmProgress formProgress = new frmProgress(myApplication, formManager.MyWindowProgressInformation, utility);
 
                // LockWindows decides between a blocking progress dialog and a modeless topmost
-               // one. In the modeless case the finally block restores calculation while the
-               // progress form is still open.
+               // one. In the modeless case an import's settings are restored when the progress
+               // form closes, not by the finally block.
                if (Properties.Settings.Default.LockWindows == System.Windows.Forms.CheckState.Checked)
                {
                   formProgress.ShowDialog();
@@ -117,13 +118,22 @@ namespace Weltador.Application.Prjmsp
                else
                {
                   formProgress.TopMost = true;
+                  if (wizardType == Globals.Enums.WizardType.Import)
+                  {
+                     formProgress.FormClosed += (sender, e) =>
+                     {
+                        (myApplication as _MSProject).AutoLevel = initialAutoLevel;
+                        utility.Msp.CalculationSettings(true);
+                     };
+                  }
                   formProgress.Show();
+                  restoreOnClose = true;
                }
             }
 
-            // The wizard form is disposed only in locked mode; in the other mode the progress form
-            // may still use its MyWindowProgressInformation.
-            if (Properties.Settings.Default.LockWindows == System.Windows.Forms.CheckState.Checked)
+            // The wizard form is kept only while a modeless progress form may still use its
+            // MyWindowProgressInformation.
+            if (Properties.Settings.Default.LockWindows == System.Windows.Forms.CheckState.Checked || dialogResult != System.Windows.Forms.DialogResult.OK)
             {
                formManager.Dispose();
             }
@@ -136,7 +146,7 @@ namespace Weltador.Application.Prjmsp
          finally
          {
 
-            if (wizardType == Globals.Enums.WizardType.Import)
+            if (wizardType == Globals.Enums.WizardType.Import && !restoreOnClose)
             {
                (myApplication as _MSProject).AutoLevel = initialAutoLevel;
                utility.Msp.CalculationSettings(true);

@@ -89,6 +89,7 @@ namespace Weltador.Application.Prjmsp.Controls
             {
                textBoxLov.Text = lov.ProjectId;
             }                        
+            lov.Dispose();
             // Focus returns to the box whatever the dialog result.
             textBoxLov.Focus();
          }

@@ -456,8 +456,8 @@ namespace Weltador.Application.Prjmsp.Data
                         worker.ReportProgress(Convert.ToInt32(processPercentage), i + "/" + msResourceList.Count);
 
                         resourceItem = new Resource();
-                        // Initials become the resource id after trimming. Allocation rows use
-                        // Initials without trimming.
+                        // Initials become the resource id after trimming, as in the allocation
+                        // rows.
                         resourceItem.ResourceId = msResource.Initials.Trim();
                         // A resource with a blank name gets the default description from the
                         // resources file.
@@ -595,7 +595,7 @@ namespace Weltador.Application.Prjmsp.Data
                                     unAssignedResourceAssignment.ActivityNo = currentTask.Text2.ToUpper();
 
                                     unAssignedResourceAssignment.Status = "DELETE";
-                                    unAssignedResourceAssignment.ResourceId = unResAssigned.Initials;
+                                    unAssignedResourceAssignment.ResourceId = unResAssigned.Initials.Trim();
                                     unAssignedResourceAssignment.ResourceTypeClient = unResAssigned.Text1;
 
                                     resourceAssignmentList.Add(unAssignedResourceAssignment);
@@ -632,7 +632,7 @@ namespace Weltador.Application.Prjmsp.Data
                                             // planned quantity of 8.
                                             resourceAssignment.QtyPlanned = Convert.ToDouble(msAssignment.Work) / 60;
                                         }
-                                        resourceAssignment.ResourceId = tempResArgs.Initials;
+                                        resourceAssignment.ResourceId = tempResArgs.Initials.Trim();
                                         resourceAssignment.ResourceTypeClient = tempResArgs.Text1;
 
                                         resourceAssignmentList.Add(resourceAssignment);

@@ -756,9 +756,9 @@ namespace Weltador.Application.Prjmsp.Data
                 worker.ReportProgress(100, Globals.Enums.ProgressState.WaitingForServerResponse);
                 worker.ReportProgress(0, Globals.Enums.ProgressState.ConstraintsLoading);
 
-                // && binds tighter than ||, so an AsLateAsPossible task qualifies even without an
-                // ActivitySeq or a date.
-                List<MspTask> weltadorActivityWithConstraintList = weltadorTasklist.Where(t => t.ActivitySeq.HasValue && (!string.IsNullOrWhiteSpace(t.ConstraintTypeDb) && t.ConstraintDate.HasValue) || t.ConstraintTypeDb == "AsLateAsPossible").ToList();
+                // Only activities (with an ActivitySeq) qualify; an AsLateAsPossible one needs no
+                // date.
+                List<MspTask> weltadorActivityWithConstraintList = weltadorTasklist.Where(t => t.ActivitySeq.HasValue && ((!string.IsNullOrWhiteSpace(t.ConstraintTypeDb) && t.ConstraintDate.HasValue) || t.ConstraintTypeDb == "AsLateAsPossible")).ToList();
 
                 double progressPercentage = 0;
                 double singleInsertPercentage = 0;

@@ -19,6 +19,11 @@ namespace Weltador.Application.Prjmsp.Data
       /// first false call.
       /// </summary>
       private PjCalculation? calculationType;
+      /// <summary>
+      /// Holds the project's AutoTrack value saved by CalculationSettings(false), for the true call
+      /// to restore.
+      /// </summary>
+      private bool? autoTrack;
 
 
       /// <summary>
@@ -588,6 +593,10 @@ namespace Weltador.Application.Prjmsp.Data
                {
                   myApplication.Calculation = calculationType.Value;
                }
+               if (autoTrack.HasValue)
+               {
+                  myApplication.ActiveProject.AutoTrack = autoTrack.Value;
+               }
                myApplication.ActiveProject.AutoLinkTasks = state;
             }
             else
@@ -596,7 +605,8 @@ namespace Weltador.Application.Prjmsp.Data
                // kept.
                calculationType = myApplication.Calculation;
                myApplication.Calculation = PjCalculation.pjManual;
-               // AutoTrack is only set in the false branch. The true branch does not change it.
+               // AutoTrack is saved the same way and restored by the true branch.
+               autoTrack = myApplication.ActiveProject.AutoTrack;
                myApplication.ActiveProject.AutoTrack = state;
                myApplication.ActiveProject.AutoLinkTasks = state;
             }
@@ -672,8 +682,7 @@ namespace Weltador.Application.Prjmsp.Data
       }
 
       /// <summary>
-      /// Returns tasks with a non-blank Text2. Unlike GetTaskList, this does not check for null
-      /// rows.
+      /// Returns tasks with a non-blank Text2. Null rows are left out, as in GetTaskList.
       /// </summary>
       internal List<Task> GetActivityTaskListFromActivityNo()
       {
@@ -684,7 +693,7 @@ namespace Weltador.Application.Prjmsp.Data
             foreach (Task t in myApplication.ActiveProject.Tasks)
             {
                // Get only activities that have an Activity No
-               if (!string.IsNullOrWhiteSpace(t.Text2))
+               if (t != null && !string.IsNullOrWhiteSpace(t.Text2))
                {
                   tasks.Add(t);
                }
@@ -709,7 +718,7 @@ namespace Weltador.Application.Prjmsp.Data
             foreach (Task t in myApplication.ActiveProject.Tasks)
             {
                // Get only tasks that have an Activity Seq
-               if (!string.IsNullOrWhiteSpace(t.Text11))
+               if (t != null && !string.IsNullOrWhiteSpace(t.Text11))
                {
                   // Text11 is parsed with the current culture. A non-numeric value throws, and a
                   // repeated sequence value throws on Add.
@@ -731,7 +740,7 @@ namespace Weltador.Application.Prjmsp.Data
          {
             // Activities with constraint date and constraint type
             return myApplication.ActiveProject.Tasks.Cast<Task>().
-                                 Where(c => !string.IsNullOrWhiteSpace(c.Text11) && //Activity Seq
+                                 Where(c => c != null && !string.IsNullOrWhiteSpace(c.Text11) && //Activity Seq
                                             c.ConstraintDate != null &&
                                             c.ConstraintType != null).ToList();
          }
@@ -789,7 +798,7 @@ namespace Weltador.Application.Prjmsp.Data
 
             foreach (Task t in myApplication.ActiveProject.Tasks)
             {
-               if (t.TaskDependencies != null && t.TaskDependencies.Count > 0)
+               if (t != null && t.TaskDependencies != null && t.TaskDependencies.Count > 0)
                {
                   taskDependencies.AddRange(t.TaskDependencies.Cast<TaskDependency>());
                }
@@ -857,7 +866,7 @@ namespace Weltador.Application.Prjmsp.Data
 
             foreach (Task t in myApplication.ActiveProject.Tasks)
             {
-               if (!string.IsNullOrWhiteSpace(t.Text5))
+               if (t != null && !string.IsNullOrWhiteSpace(t.Text5))
                {
                   propId = t.Text5;
                   break;
@@ -868,7 +877,7 @@ namespace Weltador.Application.Prjmsp.Data
             {
                foreach (Resource r in myApplication.ActiveProject.Resources)
                {
-                  if (!string.IsNullOrWhiteSpace(r.Text5))
+                  if (r != null && !string.IsNullOrWhiteSpace(r.Text5))
                   {
                      propId = r.Text5;
                      break;

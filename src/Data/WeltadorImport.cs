@@ -38,15 +38,17 @@ namespace Weltador.Application.Prjmsp.Data
                 }
                 else
                 {
-                    // If cancellation arrives here, GetProject returns null and the next lines
-                    // dereference it, so a cancel between the checks ends in an exception rather
-                    // than a clean stop.
+                    // A cancel that arrives between the checks makes a helper skip its call and
+                    // return null; the import then stops with no project.
                     project = GetProject(worker, e);
 
                     // The dates come from a separate service call and overwrite whatever dates the
-                    // project entry carried. If that call is skipped after a cancel it returns
-                    // null, and reading its dates throws.
+                    // project entry carried.
                     earlyDates = GetProjectStarAndEndDate(worker, e);
+                    if (e.Cancel)
+                    {
+                        return null;
+                    }
                     project.StartDate = earlyDates.StartDate;
                     project.FinishDate = earlyDates.FinishDate;
 
@@ -240,8 +242,8 @@ namespace Weltador.Application.Prjmsp.Data
         {
             try
             {
-                // Null on cancel, as with the assignments above.
-                List<Resource> resources = null;
+                // Empty on cancel: the caller loops over the list without a null check.
+                List<Resource> resources = new List<Resource>();
                 if (worker.CancellationPending)
                 {
                     e.Cancel = true;

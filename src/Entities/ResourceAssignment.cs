@@ -14,9 +14,9 @@ namespace Weltador.Application.Prjmsp.Entities
         internal string Status { get; set; }
 
         /// <summary>
-        /// Identifies by ActivitySeq when set, else by project, subproject and activity number. An
-        /// unset nullable prints as an empty string, so a missing ActivitySeq or QtyPlanned adds
-        /// nothing.
+        /// Identifies by ActivitySeq when set, else by project, subproject and activity number,
+        /// then names the resource and the planned quantity, each after " | ". An unset QtyPlanned
+        /// prints as an empty string.
         /// </summary>
         public override string ToString()
         {
@@ -30,11 +30,11 @@ namespace Weltador.Application.Prjmsp.Entities
                 tmp = ProjectId + " | " + SubprojectId + " | " + ActivityNo;
             }
 
-            tmp += ResourceId + " | " + ResourceTypeClient;
+            tmp += " | " + ResourceId + " | " + ResourceTypeClient;
             if (ActivitySeq.HasValue)
-                tmp += QtyPlanned.ToString();
+                tmp += " | " + QtyPlanned.ToString();
             else
-                tmp += QtyPlanned.ToString();
+                tmp += " | " + QtyPlanned.ToString();
 
             return tmp;
         }

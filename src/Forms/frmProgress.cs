@@ -461,7 +461,7 @@ namespace Weltador.Application.Prjmsp.Forms
         }
 
         /// <summary>
-        /// Clears the bar, the passed icons and the message before a new run.
+        /// Clears the bar, the passed and loading icons and the message before a new run.
         /// </summary>
         private void ResetControls()
         {
@@ -474,6 +474,12 @@ namespace Weltador.Application.Prjmsp.Forms
                 this.pictureBoxResourceAllocations.Visible = false;
                 this.pictureBoxConstraints.Visible = false;
                 this.pictureBoxDependencies.Visible = false;
+                this.pictureBoxProjectLoading.Visible = false;
+                this.pictureBoxSubProjectsAndActivitiesLoading.Visible = false;
+                this.pictureBoxResourcesLoading.Visible = false;
+                this.pictureBoxResourceAllocationsLoading.Visible = false;
+                this.pictureBoxConstraintsLoading.Visible = false;
+                this.pictureBoxDependenciesLoading.Visible = false;
                 this.labelMessage.ResetText();
             }
             catch (Exception)

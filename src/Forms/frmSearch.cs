@@ -35,7 +35,8 @@ namespace Weltador.Application.Prjmsp.Forms
         internal List<Project> ProjectList { get; private set; }
         /// <summary>
         /// Fills ProjectList from the server search. The button's DialogResult is OK, so the dialog
-        /// closes after this handler unless the handler sets it to None.
+        /// closes after this handler unless the handler sets it to None, as it does when nothing
+        /// is found or the search fails.
         /// </summary>
         private void buttonSearchOk_Click(object sender, EventArgs e) //RST_PROJECT_PRJMSP_057
         {
@@ -76,6 +77,7 @@ namespace Weltador.Application.Prjmsp.Forms
             }
             catch (Exception ex)
             {
+                DialogResult = DialogResult.None;
                 PrjmspException.Show(ex);
             }
             finally

@@ -5,15 +5,19 @@ namespace Weltador.Application.Prjmsp.Globals
     public static class Customizations
     {
         /// <summary>
-        /// Runs for every message a form passes to DefWndProc. Any message other than
-        /// BUTTON_DOWN_CODE restores full opacity.
+        /// Set by BUTTON_DOWN_CODE and cleared by BUTTON_UP_CODE; kept between messages so the
+        /// moving messages that follow a button-down see it.
+        /// </summary>
+        private static bool isLMouseDown;
+
+        /// <summary>
+        /// Runs for every message a form passes to DefWndProc. While the button is down the form
+        /// fades on moving; otherwise any message restores full opacity.
         /// </summary>
         public static void DefaultWindowProcedureCommon(this Form form, Message windowMessage)
         {
             if (form != null)
             {
-                var isLMouseDown = false;
-
                 if (windowMessage.Msg == Const.OpacityConst.BUTTON_DOWN_CODE)
                 {
                     isLMouseDown = true;

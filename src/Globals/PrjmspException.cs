@@ -62,8 +62,16 @@ namespace Weltador.Application.Prjmsp.Globals
             {
                 WebRequestException webRequestException = (WebRequestException)exception;
                 string response = webRequestException.Response;
-                OdpExepection model = JsonConvert.DeserializeObject<OdpExepection>(response);
-                if (model.error.details != null && model.error.details.Count > 0)
+                // A body that is empty or not an OData error keeps the exception's own message.
+                OdpExepection model = null;
+                try
+                {
+                    model = JsonConvert.DeserializeObject<OdpExepection>(response);
+                }
+                catch (JsonException)
+                {
+                }
+                if (model?.error?.details != null && model.error.details.Count > 0)
                 {
                     message = model.error.details[0].message;
                     // Keeps the text after the second colon: "A:B: text" gives "text". With fewer
@@ -71,7 +79,7 @@ namespace Weltador.Application.Prjmsp.Globals
                     int resultStart = message.IndexOf(":", message.IndexOf(":") + 1);
                     message = message.Substring(resultStart + 1).Trim();
                 }
-                else
+                else if (model?.error != null)
                 {
                     message = model.error.message;
                 }
@@ -154,7 +162,7 @@ namespace Weltador.Application.Prjmsp.Globals
 
         private class Detail
         {
-            public int code { get; set; }
+            public string code { get; set; }
             public string message { get; set; }
         }
     }

@@ -23,11 +23,10 @@ namespace Weltador.Application.Prjmsp.Services
       {
          var client = new OdataService(entityType).Odataclient;
          T result = default(T);
-         dynamic action = client.Unbound().Action(actionName).Set(actionParams);
+         dynamic action = client.Unbound<T>().Action(actionName).Set(actionParams);
          if (responseExist)
          {
-            // The "as" cast yields null when the returned task type is not Task<T>, and the next
-            // line would then throw.
+            // The client is typed with T, so the action's result comes back as a Task<T>.
             var task = action.ExecuteAsSingleAsync() as Task<T>;
             task.Wait();
             result = task.Result;

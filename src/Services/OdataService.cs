@@ -57,14 +57,14 @@ namespace Weltador.Application.Prjmsp.Services
 
       /// <summary>
       /// Rewrites $batch responses to strip "Content-Length: 0" lines, then rebuilds the content
-      /// with a fresh Content-Length. Because this is async void, the replacement is set only after
-      /// the read completes, and any exception in it cannot be caught by the caller.
+      /// with a fresh Content-Length. It runs to its end before the client reads the response, so
+      /// the client reads the replacement and an exception reaches the caller.
       /// </summary>
-      private async void AfterResponseHandler(HttpResponseMessage response)
+      private void AfterResponseHandler(HttpResponseMessage response)
       {
          if (response.RequestMessage.RequestUri.LocalPath.EndsWith("$batch"))
          {
-            string batchResponse = await response.Content.ReadAsStringAsync();
+            string batchResponse = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
             batchResponse = batchResponse.Replace("Content-Length: 0", "");
             byte[] byteArray = Encoding.UTF8.GetBytes(batchResponse);
             System.IO.MemoryStream stream = new System.IO.MemoryStream(byteArray);
@@ -76,9 +76,8 @@ namespace Weltador.Application.Prjmsp.Services
                if(header.Key != "Content-Length")
                   content.Headers.Add(header.Key, header.Value);
             }
-            // The new length counts characters, not UTF-8 bytes, so it differs from the byte count
-            // when the body contains non-ASCII text.
-            content.Headers.Add("Content-Length", batchResponse.Length.ToString());
+            // The new length counts the UTF-8 bytes of the body.
+            content.Headers.Add("Content-Length", byteArray.Length.ToString());
             response.Content = content;
          }
       }

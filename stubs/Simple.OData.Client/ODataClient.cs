@@ -112,6 +112,14 @@ namespace Simple.OData.Client
       }
 
       /// <summary>
+      /// Unbound calls whose result is read as T.
+      /// </summary>
+      public UnboundClient<T> Unbound<T>() where T : class
+      {
+         return new UnboundClient<T>(this);
+      }
+
+      /// <summary>
       /// Requests on an entity set; a null set name means the CLR type name of T.
       /// </summary>
       public BoundClient<T> For<T>(string collectionName = null)
@@ -156,18 +164,17 @@ namespace Simple.OData.Client
          Trace("Request: {0} {1}", request.Method, request.RequestUri);
 
          HttpResponseMessage response = await settings.HttpClient.SendAsync(request).ConfigureAwait(false);
-         // AfterResponse may replace response.Content later (it is async in the add-in), so the
-         // body is read from the content received here, buffered before the handler sees it.
-         HttpContent received = response.Content;
-         if (received != null)
+         // The content is buffered before the handler sees it; the body is read from whatever
+         // content the handler leaves in the response.
+         if (response.Content != null)
          {
-            await received.LoadIntoBufferAsync().ConfigureAwait(false);
+            await response.Content.LoadIntoBufferAsync().ConfigureAwait(false);
          }
          if (settings.AfterResponse != null)
          {
             settings.AfterResponse(response);
          }
-         string body = received == null ? string.Empty : await received.ReadAsStringAsync().ConfigureAwait(false);
+         string body = response.Content == null ? string.Empty : await response.Content.ReadAsStringAsync().ConfigureAwait(false);
          Trace("Response: {0} {1} for {2} {3}", (int)response.StatusCode, response.ReasonPhrase, request.Method, request.RequestUri);
 
          if (!response.IsSuccessStatusCode)

@@ -37,6 +37,27 @@ namespace Simple.OData.Client
    }
 
    /// <summary>
+   /// Unbound calls typed with their result.
+   /// </summary>
+   public class UnboundClient<T> where T : class
+   {
+      private readonly ODataClient client;
+
+      internal UnboundClient(ODataClient client)
+      {
+         this.client = client;
+      }
+
+      /// <summary>
+      /// An action whose result is read as T.
+      /// </summary>
+      public UnboundRequest<T> Action(string actionName)
+      {
+         return new UnboundRequest<T>(client, actionName, false);
+      }
+   }
+
+   /// <summary>
    /// One call of an unbound action or function, with the parameters read from the properties of the
    /// object given to Set.
    /// </summary>

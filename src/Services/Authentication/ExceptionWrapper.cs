@@ -24,8 +24,8 @@ namespace Weltador.Application.Prjmsp.Services.Authentication
 
 		/// <summary>
 		/// For WebRequestException, returns the text after the first "message" found after
-		/// "details", up to the next "}", minus one trailing character. This assumes that substring
-		/// layout and throws if "message" or "}" is missing.
+		/// "details", up to the next "}", minus one trailing character. Without "message" or "}"
+		/// there, the whole response is returned.
 		/// </summary>
 		public string GetExceptionMessage()
 		{
@@ -42,6 +42,8 @@ namespace Weltador.Application.Prjmsp.Services.Authentication
 			response.Length - (response.IndexOf("details") + "details".Length));
 			int start = details.IndexOf("message") + "message\":\"".Length;
 			int end = details.IndexOf("}", start);
+			if (details.IndexOf("message") < 0 || end < 0)
+				return response;
 
 			string output=details.Substring(start,end-start);
 					return output.Remove(output.Length-1);

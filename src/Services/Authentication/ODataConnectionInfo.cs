@@ -180,8 +180,7 @@ namespace Weltador.Application.Prjmsp.Services.Authentication
                if (token == "LOGIN_CANCELLED") return LOGIN_CANCELLED;
 
                AccessToken = token;
-               // Each successful login starts another refresh thread; the RefreshThread property
-               // keeps only the newest one.
+               // Each successful login starts a new refresh thread in place of the one before.
                autoRefreshToken();
                return LOGIN_SUCCESS;
             }
@@ -207,6 +206,7 @@ namespace Weltador.Application.Prjmsp.Services.Authentication
 
       public static void autoRefreshToken()
       {
+         RefreshThread?.Abort();
          RefreshThread = new Thread(new ThreadStart(refresh));
          RefreshThread.IsBackground = true;
          RefreshThread.Start();
@@ -265,9 +265,9 @@ namespace Weltador.Application.Prjmsp.Services.Authentication
 
          //reset values
          ConnectionString=string.Empty;
-         // Throws if no login has ever started a refresh thread. Thread.Abort is only supported on
-         // .NET Framework.
-         RefreshThread.Abort();
+         // No thread runs when no login has started one. Thread.Abort is only supported on .NET
+         // Framework.
+         RefreshThread?.Abort();
       }
 
       public static void SetLogging(bool b)
