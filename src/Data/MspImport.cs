@@ -1103,9 +1103,8 @@ namespace Weltador.Application.Prjmsp.Data
 
                 worker.ReportProgress(0, Globals.Enums.ProgressState.TaskProgressLoading);
 
-                // ActivitySeq.Value throws for any imported task without an ActivitySeq; only
-                // tasks with a value above zero are indexed.
-                var weltadorTaskWithActivitySeqList = weltadorTasklist.Where(t => t.ActivitySeq.Value > 0).ToList();
+                // Only tasks with an ActivitySeq above zero are indexed.
+                var weltadorTaskWithActivitySeqList = weltadorTasklist.Where(t => t.ActivitySeq > 0).ToList();
                 Dictionary<double, MspTask> weltadorTaskDictionary = new Dictionary<double, MspTask>();
                 foreach(MspTask weltadorTask in weltadorTaskWithActivitySeqList)
                 { 

@@ -29,6 +29,8 @@ namespace Microsoft.Office.Interop.MSProject
       [JsonProperty] internal List<Table> tables = new List<Table>();
       [JsonProperty] internal Dictionary<string, string> customFieldNames = new Dictionary<string, string>();
       [JsonProperty] internal List<Task> tasks = new List<Task>();
+      /// <summary>Rows (1-based) left blank in the task list: the plan's Tasks yield null there, as the host program's do.</summary>
+      [JsonProperty] internal List<int> blankRows = new List<int>();
       [JsonProperty] internal List<TaskDependency> links = new List<TaskDependency>();
       [JsonProperty] internal List<Resource> resources = new List<Resource>();
       [JsonProperty] internal List<Assignment> assignments = new List<Assignment>();
@@ -290,7 +292,15 @@ namespace Microsoft.Office.Interop.MSProject
 
       public IEnumerator<Task> GetEnumerator()
       {
-         return items.ToList().GetEnumerator();
+         List<Task> rows = items.ToList();
+         if (items == project.tasks)
+         {
+            foreach (int row in project.blankRows.OrderBy(r => r))
+            {
+               rows.Insert(Math.Min(Math.Max(row - 1, 0), rows.Count), null);
+            }
+         }
+         return rows.GetEnumerator();
       }
 
       IEnumerator IEnumerable.GetEnumerator()

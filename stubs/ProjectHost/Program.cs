@@ -112,6 +112,11 @@ namespace ProjectHost
 
             foreach (MSProject.Task task in project.Tasks)
             {
+               if (task == null)
+               {
+                  grid.Rows.Add();
+                  continue;
+               }
                string resources = string.Join(", ", task.Assignments
                   .Select(a => project.Resources.FirstOrDefault(r => r.UniqueID == a.ResourceUniqueID))
                   .Where(r => r != null)

@@ -76,5 +76,22 @@ namespace Prjmsp.Tests
             Assert.True(ODataConnectionInfo.Test());
          }
       }
+
+      [Fact]
+      public void ShowGivesTheTextOfAnyErrorBody()
+      {
+         using (var answer = new MessageBoxAnswer(DialogResult.OK))
+         {
+            PrjmspException.Show(new WebRequestException("Bad Gateway", "<html>proxy error</html>"));
+            PrjmspException.Show(new WebRequestException("Bad Request", ""));
+            PrjmspException.Show(new WebRequestException("Conflict", "{\"error\":{\"code\":\"LOCKED\",\"message\":\"Locked\",\"details\":[{\"code\":\"PROJECT_LOCKED\",\"message\":\"ProjectLock:Locked: The project is being edited.\"}]}}"));
+            string[] texts = answer.Texts.ToArray();
+            Assert.Equal(3, texts.Length);
+            Assert.Contains("Bad Gateway", texts[0]);
+            Assert.Contains("Bad Request", texts[1]);
+            Assert.Contains("The project is being edited.", texts[2]);
+            Assert.DoesNotContain(texts, t => t.Contains("Unhandled"));
+         }
+      }
    }
 }

@@ -177,5 +177,19 @@ namespace Prjmsp.Tests
             Assert.Equal(DialogResult.OK, Validate(application, "PRJ200"));
          }
       }
+
+      [Fact]
+      public void ActionAnswerReachesTheCaller()
+      {
+         using (var server = new TestServer())
+         {
+            server.SignIn();
+            EntityService<MspTask>.CallUnboundAction(EntityType.MspProject, "ClearSession", new { Key = "PRJ200" });
+            var allocation = new ResourceAssignment { ProjectId = "PRJ200", SubprojectId = "SP1", ActivityNo = "A99", ResourceId = "AB", ResourceTypeClient = "Person", Status = "INSERT" };
+            EntityService<ResourceAssignment>.BatchCall(EntityType.MspActivityResource, new List<ResourceAssignment> { allocation }, "MspActivityResourceSet");
+            string summary = EntityService<string>.CallUnboundAction(EntityType.MspActivityResource, "SetActivityResources", new { Key = "PRJ200", Resource_Assignment_Warning = "TRUE" }, true);
+            Assert.Contains("SP1/A99", summary);
+         }
+      }
    }
 }

@@ -1,6 +1,9 @@
 using System;
 using System.ComponentModel;
+using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using Microsoft.Office.Interop.MSProject;
 using Newtonsoft.Json.Linq;
 using Weltador.Application.Prjmsp.Data;
@@ -8,6 +11,8 @@ using WindowProgressInformation = Weltador.Application.Prjmsp.Entities.WindowPro
 using Weltador.Application.Prjmsp.Properties;
 using Xunit;
 using static Weltador.Application.Prjmsp.Globals.Enums;
+using Application = Microsoft.Office.Interop.MSProject.Application;
+using Task = Microsoft.Office.Interop.MSProject.Task;
 
 namespace Prjmsp.Tests
 {
@@ -40,7 +45,7 @@ namespace Prjmsp.Tests
 
       internal static string Dump(Application application)
       {
-         return string.Join("\n", application.ActiveProject.Tasks.Cast<Task>().Select(t =>
+         return string.Join("\n", application.ActiveProject.Tasks.Cast<Task>().Where(t => t != null).Select(t =>
             string.Join("|", t.ID, t.OutlineLevel, t.Name, t.Text1, t.Text2, t.Text5, t.Text11, t.Number5, t.Number7, t.Start, t.Finish, t.ActualStart, t.ConstraintType, t.ConstraintDate, t.PercentComplete,
                string.Join(",", t.TaskDependencies.Cast<TaskDependency>().Where(d => d.To == t).Select(d => d.From.Text2 + ":" + d.Type + ":" + d.Lag)),
                string.Join(",", t.Assignments.Cast<Assignment>().Select(a => a.ResourceUniqueID + ":" + a.Work + ":" + a.ActualWork)))));
@@ -129,6 +134,76 @@ namespace Prjmsp.Tests
          Assert.Equal(8 * 60.0, Convert.ToDouble(link.Lag));
          Resource crew = application.ActiveProject.Resources.Cast<Resource>().Single(r => r.Initials == "CREW1");
          Assert.Equal(2, MspUtilities.GetCostRateTable(crew).PayRates.Count);
+      }
+
+      [Fact]
+      public void BlankRowsOfThePlanAreLeftOut()
+      {
+         using (var server = new TestServer())
+         using (var answer = new MessageBoxAnswer(DialogResult.Yes))
+         {
+            server.SignIn();
+            var imported = new Application();
+            Import(imported, "PRJ100");
+            imported.FileSave();
+            string path = Path.Combine(Environment.CurrentDirectory, "PRJ100.json");
+            JObject plan = JObject.Parse(File.ReadAllText(path));
+            plan["blankRows"] = new JArray(1, 4);
+            File.WriteAllText(path, plan.ToString());
+
+            var application = new Application();
+            application.FileOpen(path);
+            Assert.Null(application.ActiveProject.Tasks.Cast<Task>().First());
+            Assert.Equal(DialogResult.OK, ValidateImport.Validate("PRJ100", new Utility(application)));
+            Import(application, "PRJ100");
+            Assert.Equal(Dump(imported), Dump(application));
+            application.FileSave();
+            Assert.Equal(DialogResult.OK, ExportTests.Validate(application, "PRJ100"));
+            ExportTests.Export(application, "PRJ100");
+         }
+      }
+
+      [Fact]
+      public void ConstraintsAreReadOnlyFromActivities()
+      {
+         using (var server = new TestServer(data =>
+         {
+            JObject subProject = TestServer.Row(data, "SubProjectActivitySet", "TotalKeyPath", "^BUILD^");
+            subProject["ActivitySeq"] = null;
+            subProject["ConstraintTypeDb"] = "AsLateAsPossible";
+         }))
+         {
+            server.SignIn();
+            var application = new Application();
+            Import(application, "PRJ100");
+            Assert.Equal(PjConstraint.pjSNET, (PjConstraint)Activity(application, "A30").ConstraintType);
+         }
+      }
+
+      [Fact]
+      public void CancelWhileTheProjectIsReadStopsTheImport()
+      {
+         using (var server = new TestServer())
+         {
+            server.SignIn();
+            var application = new Application();
+            Assert.True(ValidateImport.ValidateBeforeImport(application));
+            var information = new WindowProgressInformation { WizardType = WizardType.Import, ProjectId = "PRJ100", IsSubprojectStructureChecked = true };
+            var worker = new BackgroundWorker { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
+            var e = new DoWorkEventArgs(WizardType.Import);
+            System.Threading.Tasks.Task import;
+            // The server answers no request while its lock is held, so the project request waits
+            // there while the user cancels.
+            lock (server.Gate)
+            {
+               import = System.Threading.Tasks.Task.Run(() => new MspImport(Settings.Default.Connection, application).LoadProject(information, worker, e, new Utility(application)));
+               Thread.Sleep(1000);
+               worker.CancelAsync();
+            }
+            import.Wait();
+            Assert.True(e.Cancel);
+            Assert.NotEqual("PRJ100", application.ActiveProject.Name);
+         }
       }
    }
 }

@@ -1,7 +1,9 @@
 using System;
 using System.Linq;
+using System.Windows.Forms;
 using Weltador.Application.Prjmsp.Data;
 using Weltador.Application.Prjmsp.Entities;
+using Weltador.Application.Prjmsp.Forms;
 using Weltador.Application.Prjmsp.Services.Authentication;
 using Xunit;
 
@@ -92,6 +94,29 @@ namespace Prjmsp.Tests
             Assert.Equal(new[] { "PRJ300" }, Find("", "%renovation", true));
             Assert.Equal(new[] { "PRJ200" }, Find("PRJ200", "", true));
             Assert.Empty(Find("PRJ100", "%warehouse%", false));
+         }
+      }
+
+      [Fact]
+      public void FailedSearchKeepsTheDialogOpen()
+      {
+         using (var server = new TestServer())
+         using (var answer = new MessageBoxAnswer(DialogResult.OK))
+         {
+            ODataConnectionInfo.AccessToken = "revoked";
+            DialogResult afterSearch = DialogResult.OK;
+            using (RibbonTests.OnShown<frmSearch>(form =>
+            {
+               ((Button)form.Controls.Find("buttonSearchOk", true).Single()).PerformClick();
+               afterSearch = form.DialogResult;
+               form.Close();
+            }))
+            using (var search = new frmSearch())
+            {
+               search.ShowDialog();
+            }
+            Assert.Equal(DialogResult.None, afterSearch);
+            Assert.Single(answer.Texts);
          }
       }
    }

@@ -73,6 +73,12 @@ namespace Prjmsp.Tests
          return token;
       }
 
+      /// <summary>The server's lock: no request is answered while a test holds it.</summary>
+      internal object Gate
+      {
+         get { return typeof(ServerHost).GetField("gate", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(host); }
+      }
+
       internal static JObject Row(JObject data, string set, string key, string value)
       {
          return data["Sets"][set].Cast<JObject>().First(r => (string)r[key] == value);
@@ -86,11 +92,14 @@ namespace Prjmsp.Tests
    }
 
    /// <summary>
-   /// Answers every message box the code shows while it is alive, and keeps their texts.
+   /// Answers every message box the code shows while it is alive, and keeps their texts. The
+   /// answered boxes are disposed at the end: Mono leaves them to the finalizer, which fails when
+   /// the form that owned one is finalized first.
    /// </summary>
    internal sealed class MessageBoxAnswer : IDisposable
    {
       internal readonly System.Collections.Concurrent.ConcurrentQueue<string> Texts = new System.Collections.Concurrent.ConcurrentQueue<string>();
+      private readonly System.Collections.Concurrent.ConcurrentQueue<Form> answered = new System.Collections.Concurrent.ConcurrentQueue<Form>();
       private readonly System.Threading.Timer timer;
 
       internal MessageBoxAnswer(DialogResult answer)
@@ -105,6 +114,7 @@ namespace Prjmsp.Tests
                   {
                      Texts.Enqueue(string.Join(" ", form.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(form))));
                      form.DialogResult = answer;
+                     answered.Enqueue(form);
                   }
                }));
             }
@@ -114,6 +124,10 @@ namespace Prjmsp.Tests
       public void Dispose()
       {
          timer.Dispose();
+         foreach (Form form in answered)
+         {
+            form.Dispose();
+         }
       }
    }
 }
