@@ -78,8 +78,8 @@ namespace Weltador.Application.Prjmsp.Globals
         /// </summary>
         internal static class OpacityConst
         {
-            internal const long BUTTON_DOWN_CODE = 161;
-            internal const long BUTTON_UP_CODE = 160;
+            internal const long WM_NCLBUTTONDOWN = 161;
+            internal const long WM_NCMOUSEMOVE = 160;
             internal const long WM_MOVING = 534L;
             internal const double OPACITY_MIN = 0.5;
         }

@@ -5,7 +5,7 @@ namespace Weltador.Application.Prjmsp.Globals
     public static class Customizations
     {
         /// <summary>
-        /// Set by BUTTON_DOWN_CODE and cleared by BUTTON_UP_CODE; kept between messages so the
+        /// Set by WM_NCLBUTTONDOWN and cleared by WM_NCMOUSEMOVE; kept between messages so the
         /// moving messages that follow a button-down see it.
         /// </summary>
         private static bool isLMouseDown;
@@ -18,11 +18,11 @@ namespace Weltador.Application.Prjmsp.Globals
         {
             if (form != null)
             {
-                if (windowMessage.Msg == Const.OpacityConst.BUTTON_DOWN_CODE)
+                if (windowMessage.Msg == Const.OpacityConst.WM_NCLBUTTONDOWN)
                 {
                     isLMouseDown = true;
                 }
-                else if (windowMessage.Msg == Const.OpacityConst.BUTTON_UP_CODE)
+                else if (windowMessage.Msg == Const.OpacityConst.WM_NCMOUSEMOVE)
                 {
                     isLMouseDown = false;
                 }

@@ -26,8 +26,7 @@ namespace Weltador.Application.Prjmsp.Globals
                     // Keeps the path before the first "assembly". If that text is absent, the
                     // whole directory is used.
                     var rootDir = pathName.Split(new[] { "assembly" }, StringSplitOptions.None)[0];
-                    var errorLogPath = Const.ERROR_LOG_PATH;
-                    var dir = rootDir + errorLogPath;
+                    var dir = rootDir + Const.ERROR_LOG_PATH;
                     // 12-hour clock with AM/PM and a trailing space. Errors within the same second
                     // append to the same file.
                     var time = DateTime.Now.ToString("yyyy-MM-dd-hh-mm-ss-tt ");
@@ -63,10 +62,10 @@ namespace Weltador.Application.Prjmsp.Globals
                 WebRequestException webRequestException = (WebRequestException)exception;
                 string response = webRequestException.Response;
                 // A body that is empty or not an OData error keeps the exception's own message.
-                OdpExepection model = null;
+                ODataErrorResponse model = null;
                 try
                 {
-                    model = JsonConvert.DeserializeObject<OdpExepection>(response);
+                    model = JsonConvert.DeserializeObject<ODataErrorResponse>(response);
                 }
                 catch (JsonException)
                 {
@@ -148,7 +147,7 @@ namespace Weltador.Application.Prjmsp.Globals
         /// <summary>
         /// Mirrors the JSON shape {"error":{"code","message","details":[{"code","message"}]}}.
         /// </summary>
-        private class OdpExepection
+        private class ODataErrorResponse
         {
             public Error error { get; set; }
         }
