@@ -275,7 +275,7 @@ namespace Weltador.Application.Prjmsp.Forms
       //------------------------------------------------------------------------
       // Eventhandler to handle Checkbox resource project changedevent
       //------------------------------------------------------------------------
-      private void checkBoxProject_CheckedChanged(object sender, EventArgs e)
+      private void checkBoxSubProjectStructure_CheckedChanged(object sender, EventArgs e)
       {
          try
          {
@@ -551,7 +551,7 @@ namespace Weltador.Application.Prjmsp.Forms
          this.checkBoxSubProjectStructure.CheckState = System.Windows.Forms.CheckState.Checked;
          this.checkBoxSubProjectStructure.Name = "checkBoxSubProjectStructure";
          this.checkBoxSubProjectStructure.UseVisualStyleBackColor = true;
-         this.checkBoxSubProjectStructure.CheckedChanged += new System.EventHandler(this.checkBoxProject_CheckedChanged);
+         this.checkBoxSubProjectStructure.CheckedChanged += new System.EventHandler(this.checkBoxSubProjectStructure_CheckedChanged);
          // 
          // frmManager
          // 

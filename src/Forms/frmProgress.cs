@@ -27,7 +27,7 @@ namespace Weltador.Application.Prjmsp.Forms
         /// </summary>
         private readonly string userState = " [{0}]";
         private MsTypes.Application myApplication;
-        private Utility utlty;
+        private Utility utility;
 
         private ucHeader ucHeaderProgress;
         private Label labelMessage;
@@ -78,7 +78,7 @@ namespace Weltador.Application.Prjmsp.Forms
             this.InitializeComponent();
             this.information = windowInformation;
             this.myApplication = application;
-            this.utlty = utility;
+            this.utility = utility;
         }
 
         /// <summary>
@@ -351,9 +351,9 @@ namespace Weltador.Application.Prjmsp.Forms
                     this.buttonCancel.Enabled = false;
                     this.buttonCancel.Visible = false;
                 }
-                catch (Exception r)
+                catch (Exception exc)
                 {
-                    PrjmspException.Show(r);
+                    PrjmspException.Show(exc);
                 }
                 finally
                 {
@@ -378,13 +378,13 @@ namespace Weltador.Application.Prjmsp.Forms
                     {
                         MspImport mspImport = new MspImport(Settings.Default.Connection, this.myApplication);
                         // The worker and event args are handed to the import.
-                        mspImport.LoadProject(this.information, worker, e, this.utlty);
+                        mspImport.LoadProject(this.information, worker, e, this.utility);
                     }
                     else if ((Enums.WizardType)e.Argument == Enums.WizardType.Export)
                     {
                         MspExport mspExport = new MspExport(Settings.Default.Connection, this.myApplication);
                         // Only the export returns a result. The import leaves e.Result null.
-                        e.Result = mspExport.SaveProject(this.information, worker, e, this.utlty);
+                        e.Result = mspExport.SaveProject(this.information, worker, e, this.utility);
                     }
                 }
 

@@ -38,7 +38,7 @@ namespace Weltador.Application.Prjmsp.Forms
         /// closes after this handler unless the handler sets it to None, as it does when nothing
         /// is found or the search fails.
         /// </summary>
-        private void buttonSearchOk_Click(object sender, EventArgs e) //RST_PROJECT_PRJMSP_057
+        private void buttonSearchOk_Click(object sender, EventArgs e)
         {
             try
             {

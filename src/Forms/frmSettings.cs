@@ -22,7 +22,7 @@ namespace Weltador.Application.Prjmsp.Forms
         /// <summary>
         /// isAdminMode only decides whether the localization check box is shown.
         /// </summary>
-        public frmSettings(bool isAdminMode) //RST_COMMAND_SETTINGS_002
+        public frmSettings(bool isAdminMode)
         {
             InitializeComponent();
 
@@ -177,7 +177,7 @@ namespace Weltador.Application.Prjmsp.Forms
                 PrjmspException.Show(ex);
             }
         }
-        private void frmSettings_HelpButtonClicked(object sender, CancelEventArgs e) //RST_COMMAND_HELPONLINE_002
+        private void frmSettings_HelpButtonClicked(object sender, CancelEventArgs e)
         {
             try
             {
@@ -194,17 +194,17 @@ namespace Weltador.Application.Prjmsp.Forms
         }
         #endregion Control Events
         #region Enable Save
-        private void numericUpDownConnectionTimeout_ValueChanged(object sender, EventArgs e) //RST_COMMAND_SETTINGS_002
+        private void numericUpDownConnectionTimeout_ValueChanged(object sender, EventArgs e)
         {
             EnableSave();
         }
 
-        private void checkBoxShowDialogAlways_CheckedChanged(object sender, EventArgs e) //RST_COMMAND_SETTINGS_002
+        private void checkBoxShowDialogAlways_CheckedChanged(object sender, EventArgs e)
         {
             EnableSave();
         }
 
-        private void checkBoxCheckLocalization_CheckedChanged(object sender, EventArgs e) //RST_COMMAND_SETTINGS_002
+        private void checkBoxCheckLocalization_CheckedChanged(object sender, EventArgs e)
         {
             EnableSave();
         }
@@ -212,7 +212,7 @@ namespace Weltador.Application.Prjmsp.Forms
         /// <summary>
         /// Wired to checkBoxLogErrors.
         /// </summary>
-        private void checkBoxShowLogErrors_CheckedChanged(object sender, EventArgs e) //RST_COMMAND_SETTINGS_002
+        private void checkBoxLogErrors_CheckedChanged(object sender, EventArgs e)
         {
             EnableSave();
         }

@@ -137,7 +137,7 @@ namespace Weltador.Application.Prjmsp.Forms
             this.checkBoxLogErrors.DataBindings.Add(new System.Windows.Forms.Binding("CheckState", global::Weltador.Application.Prjmsp.Properties.Settings.Default, "LogErrors", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.checkBoxLogErrors.Name = "checkBoxLogErrors";
             this.checkBoxLogErrors.UseVisualStyleBackColor = true;
-            this.checkBoxLogErrors.CheckedChanged += new System.EventHandler(this.checkBoxShowLogErrors_CheckedChanged);
+            this.checkBoxLogErrors.CheckedChanged += new System.EventHandler(this.checkBoxLogErrors_CheckedChanged);
             // 
             // checkBoxCheckLocalization
             // 
