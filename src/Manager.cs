@@ -31,7 +31,7 @@ namespace Weltador.Application.Prjmsp
             }
             else
             {
-               Properties.Resources.Culture = new CultureInfo((myApplication as _MSProject).LocaleID(), false);
+               Properties.Resources.Culture = new CultureInfo(myApplication.LocaleID(), false);
             }
          }
          catch (Exception)
@@ -82,7 +82,7 @@ namespace Weltador.Application.Prjmsp
 
          // Captured before the try so the finally block can restore the user's own AutoLevel
          // value.
-         bool initialAutoLevel = (myApplication as _MSProject).AutoLevel;
+         bool initialAutoLevel = myApplication.AutoLevel;
          bool restoreOnClose = false;
 
          try
@@ -97,7 +97,7 @@ namespace Weltador.Application.Prjmsp
             // Disable AutoLevel for import
             if (wizardType == Globals.Enums.WizardType.Import)
             {
-               (myApplication as _MSProject).AutoLevel = false;
+               myApplication.AutoLevel = false;
                // Runs after ShowDialog returns, so only the progress phase runs with calculation
                // off, not the wizard itself.
                utility.Msp.CalculationSettings(false);
@@ -122,7 +122,7 @@ namespace Weltador.Application.Prjmsp
                   {
                      formProgress.FormClosed += (sender, e) =>
                      {
-                        (myApplication as _MSProject).AutoLevel = initialAutoLevel;
+                        myApplication.AutoLevel = initialAutoLevel;
                         utility.Msp.CalculationSettings(true);
                      };
                   }
@@ -148,7 +148,7 @@ namespace Weltador.Application.Prjmsp
 
             if (wizardType == Globals.Enums.WizardType.Import && !restoreOnClose)
             {
-               (myApplication as _MSProject).AutoLevel = initialAutoLevel;
+               myApplication.AutoLevel = initialAutoLevel;
                utility.Msp.CalculationSettings(true);
             }
          }
