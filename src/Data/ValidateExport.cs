@@ -1,4 +1,5 @@
 using Weltador.Application.Prjmsp.Entities;
+using Weltador.Application.Prjmsp.Globals;
 using Weltador.Application.Prjmsp.Properties;
 using Microsoft.Office.Interop.MSProject;
 using System;
@@ -8,11 +9,11 @@ using System.Windows.Forms;
 namespace Weltador.Application.Prjmsp.Data
 {
     /// <summary>
-    /// To validate msp file before project import..
+    /// To validate msp file before project export.
     /// </summary>
     internal static class ValidateExport
     {
-        private const char REPLACE = '-';
+        private const char DASH = '-';
         private const char DOT = '.';
 
         /// <summary>
@@ -135,8 +136,7 @@ namespace Weltador.Application.Prjmsp.Data
                     {
                         utility.Msp.CreateDefaultTable();
 
-                        DialogResult result = DialogResult.Ignore;
-                        result = MessageBox.Show(WELTADORValidationMessages.ExportSubProjectCorrectOutline, WELTADORValidationMessages.ExportFillinSubProjectId, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                        DialogResult result = MessageBox.Show(WELTADORValidationMessages.ExportSubProjectCorrectOutline, WELTADORValidationMessages.ExportFillinSubProjectId, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                         if (result == DialogResult.Yes)
                         {
                             string tooLongSubProjectId = string.Empty;
@@ -153,8 +153,8 @@ namespace Weltador.Application.Prjmsp.Data
 
                             if(!string.IsNullOrWhiteSpace(tooLongActivityNo))
                             {
-                                Task TLA = utility.Msp.GetTaskList().First(T => T.Text2 == tooLongActivityNo);
-                                string message = string.Format(WELTADORValidationMessages.ExportActivityLongError, TLA.OutlineNumber, TLA.Text1, TLA.Text2);
+                                Task tooLongActivityTask = utility.Msp.GetTaskList().First(T => T.Text2 == tooLongActivityNo);
+                                string message = string.Format(WELTADORValidationMessages.ExportActivityLongError, tooLongActivityTask.OutlineNumber, tooLongActivityTask.Text1, tooLongActivityTask.Text2);
                                 MessageBox.Show(message, Resources.MbTitleExport, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                             }
 
@@ -204,7 +204,7 @@ namespace Weltador.Application.Prjmsp.Data
                             {
                                 // For example, outline 1.2 becomes "SP1-2". Dots are replaced with
                                 // '-'.
-                                T.Text1 = "SP" + T.OutlineNumber.Replace(DOT, REPLACE);
+                                T.Text1 = Const.SubProjectStructure.SUB_PROJECT + T.OutlineNumber.Replace(DOT, DASH);
                                 if ((T.Text1.Length > 10) && (string.IsNullOrWhiteSpace(tooLongSubProjectId)))
                                 {
                                     tooLongSubProjectId = T.Text1;
@@ -214,8 +214,8 @@ namespace Weltador.Application.Prjmsp.Data
                             {
                                 // For example, a leaf at outline 1.2.3 gets Text1 "SP1-2" from its
                                 // parent and Text2 "A1-2-3".
-                                T.Text1 = "SP" + T.OutlineParent.OutlineNumber.Replace(DOT, REPLACE);
-                                T.Text2 = "A" + T.OutlineNumber.Replace(DOT, REPLACE);
+                                T.Text1 = Const.SubProjectStructure.SUB_PROJECT + T.OutlineParent.OutlineNumber.Replace(DOT, DASH);
+                                T.Text2 = Const.SubProjectStructure.ACTIVITY + T.OutlineNumber.Replace(DOT, DASH);
 
                                 // A task's sub-project id is reported only when its own activity
                                 // id was not reported in this step.
@@ -248,8 +248,8 @@ namespace Weltador.Application.Prjmsp.Data
                 bool validProject = true; 
                 // Each business-system call runs on the thread pool while this thread blocks on
                 // Wait. Exceptions surface from Wait wrapped in an AggregateException.
-                System.Threading.Tasks.Task<bool> Result = System.Threading.Tasks.Task.Run<bool>(() => utility.Weltador.IsProjectExsistInWELTADOR(projectId)); Result.Wait(); bool Rs1 = Result.Result;
-                if (!Rs1)
+                System.Threading.Tasks.Task<bool> projectExistsTask = System.Threading.Tasks.Task.Run<bool>(() => utility.Weltador.IsProjectExsistInWELTADOR(projectId)); projectExistsTask.Wait(); bool projectExists = projectExistsTask.Result;
+                if (!projectExists)
                 {
                     string message = string.Format(WELTADORValidationMessages.ExportProjNotExistsWeltador, projectId);
                     MessageBox.Show(message, Resources.MbTitleExport, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -258,12 +258,12 @@ namespace Weltador.Application.Prjmsp.Data
 
                 // No result is read from the access check. Only an exception from it stops the
                 // validation.
-                System.Threading.Tasks.Task Result1 = System.Threading.Tasks.Task.Run(() => utility.Weltador.IsAccessExistForEntireProject(projectId)); Result1.Wait();
-                System.Threading.Tasks.Task<bool> IsExistsInWELTADOR = System.Threading.Tasks.Task.Run<bool>(() => utility.Weltador.IsProjectExsistWithSubProjectsInWELTADOR(projectId)); IsExistsInWELTADOR.Wait(); bool Rs2 = IsExistsInWELTADOR.Result;
+                System.Threading.Tasks.Task accessCheckTask = System.Threading.Tasks.Task.Run(() => utility.Weltador.IsAccessExistForEntireProject(projectId)); accessCheckTask.Wait();
+                System.Threading.Tasks.Task<bool> hasSubProjectsTask = System.Threading.Tasks.Task.Run<bool>(() => utility.Weltador.IsProjectExsistWithSubProjectsInWELTADOR(projectId)); hasSubProjectsTask.Wait(); bool hasSubProjects = hasSubProjectsTask.Result;
                 string msProjectId = null;
                 // The plan's own project id must match only when the project has sub-projects in
                 // the business system.
-                if (Rs2)
+                if (hasSubProjects)
                 {
                     msProjectId = utility.Msp.GetMSProjectId();
                     if (!projectId.Equals(msProjectId))
@@ -298,81 +298,81 @@ namespace Weltador.Application.Prjmsp.Data
 
                 System.Collections.Generic.List<Task> TaskList = utility.Msp.GetTaskList();
 
-                Task TDR = TaskList.FirstOrDefault(T => string.IsNullOrWhiteSpace(T.Name));
-                if (TDR != null)
+                Task taskWithoutName = TaskList.FirstOrDefault(T => string.IsNullOrWhiteSpace(T.Name));
+                if (taskWithoutName != null)
                 {
-                    string message = string.Format(WELTADORValidationMessages.ExportNeedTaskDescription, TDR.OutlineNumber, TDR.Text1, TDR.Text2);
+                    string message = string.Format(WELTADORValidationMessages.ExportNeedTaskDescription, taskWithoutName.OutlineNumber, taskWithoutName.Text1, taskWithoutName.Text2);
                     MessageBox.Show(message, Resources.MbTitleExport, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
                 }
 
-                Task TSDR = TaskList.FirstOrDefault(T => string.IsNullOrWhiteSpace(T.Text1));
-                if (TSDR != null)
+                Task taskWithoutSubProjectId = TaskList.FirstOrDefault(T => string.IsNullOrWhiteSpace(T.Text1));
+                if (taskWithoutSubProjectId != null)
                 {
-                    string message = string.Format(WELTADORValidationMessages.ExportNeedSubProjectId, TSDR.OutlineNumber);
+                    string message = string.Format(WELTADORValidationMessages.ExportNeedSubProjectId, taskWithoutSubProjectId.OutlineNumber);
                     MessageBox.Show(message, Resources.MbTitleExport, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
                 }
 
                 // Text1 cannot be blank here, because the check above has already rejected such
                 // tasks. The 10-character limit matches the one used when ids are filled in.
-                Task SLO = TaskList.FirstOrDefault(T => T.Text1.Length > 10);
-                if (SLO != null)
+                Task taskWithLongSubProjectId = TaskList.FirstOrDefault(T => T.Text1.Length > 10);
+                if (taskWithLongSubProjectId != null)
                 {
-                    string message = string.Format(WELTADORValidationMessages.ExportSubProjectLongError, SLO.Text1);
+                    string message = string.Format(WELTADORValidationMessages.ExportSubProjectLongError, taskWithLongSubProjectId.Text1);
                     MessageBox.Show(message, Resources.MbTitleExport, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
                 }
 
-                Task ALO = TaskList.FirstOrDefault(T => T.Text2.Length > 10);
-                if (ALO != null)
+                Task taskWithLongActivityNo = TaskList.FirstOrDefault(T => T.Text2.Length > 10);
+                if (taskWithLongActivityNo != null)
                 {
-                    string message = string.Format(WELTADORValidationMessages.ExportActivityLongError, ALO.OutlineNumber, ALO.Text1, ALO.Text2);
+                    string message = string.Format(WELTADORValidationMessages.ExportActivityLongError, taskWithLongActivityNo.OutlineNumber, taskWithLongActivityNo.Text1, taskWithLongActivityNo.Text2);
                     MessageBox.Show(message, Resources.MbTitleExport, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
                 }
 
                 //subOutline validation
-                Task SCC = TaskList.FirstOrDefault(T => (!string.IsNullOrWhiteSpace(T.Text2)) && ((T.OutlineChildren != null) && (T.OutlineChildren.Count > 0)));
-                if (SCC != null)
+                Task activityWithChildren = TaskList.FirstOrDefault(T => (!string.IsNullOrWhiteSpace(T.Text2)) && ((T.OutlineChildren != null) && (T.OutlineChildren.Count > 0)));
+                if (activityWithChildren != null)
                 {
-                    string message = string.Format(WELTADORValidationMessages.ExportSubProjError, SCC.OutlineNumber);
+                    string message = string.Format(WELTADORValidationMessages.ExportSubProjError, activityWithChildren.OutlineNumber);
                     MessageBox.Show(message, Resources.MbTitleExport, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
                 }
 
                 // An activity must carry the same sub-project id as its outline parent, ignoring
                 // case.
-                Task SPR = TaskList.FirstOrDefault(T => (!string.IsNullOrWhiteSpace(T.Text2)) && (T.OutlineParent.Text1.ToUpper() != T.Text1.ToUpper()));
-                if (SPR != null)
+                Task activityWithWrongSubProject = TaskList.FirstOrDefault(T => (!string.IsNullOrWhiteSpace(T.Text2)) && (T.OutlineParent.Text1.ToUpper() != T.Text1.ToUpper()));
+                if (activityWithWrongSubProject != null)
                 {
-                    string message = string.Format(WELTADORValidationMessages.ExportNeedCorrectSubProject, SPR.OutlineNumber);
+                    string message = string.Format(WELTADORValidationMessages.ExportNeedCorrectSubProject, activityWithWrongSubProject.OutlineNumber);
                     MessageBox.Show(message, Resources.MbTitleExport, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
                 }
 
                 //Duplicate sub project check for tasks without activity number
-                var DUP = TaskList.Where(TL => string.IsNullOrWhiteSpace(TL.Text2))
+                var duplicateSubProject = TaskList.Where(TL => string.IsNullOrWhiteSpace(TL.Text2))
                                   .GroupBy(TL => TL.Text1.ToUpper())
                                   .Where(GTL => GTL.Count() > 1)
                                   .Select(GTL => new {SubProject = GTL.Key}).FirstOrDefault();
 
-                if(DUP != null)
+                if(duplicateSubProject != null)
                 {
-                    string message = string.Format(WELTADORValidationMessages.ExportTwoSubError, DUP.SubProject);
+                    string message = string.Format(WELTADORValidationMessages.ExportTwoSubError, duplicateSubProject.SubProject);
                     MessageBox.Show(message, Resources.MbTitleExport, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
                 }
 
                 //Duplicate ACT number check with subproject structure
-                var DUP2 = TaskList.Where(TL => !string.IsNullOrWhiteSpace(TL.Text2))
+                var duplicateActivity = TaskList.Where(TL => !string.IsNullOrWhiteSpace(TL.Text2))
                                   .GroupBy(TL => new {SubProject = TL.Text1.ToUpper(), ActivityNo = TL.Text2.ToUpper()})
                                   .Where(GTL => GTL.Count() > 1)
                                   .Select(GTL => new { SubProject = GTL.Key}).FirstOrDefault();
 
-                if (DUP2 != null)
+                if (duplicateActivity != null)
                 {
-                    string message = string.Format(WELTADORValidationMessages.ExportTwoActError, TaskList.First(TL => TL.Text1.ToUpper() == DUP2.SubProject.SubProject && TL.Text2.ToUpper() == DUP2.SubProject.ActivityNo).OutlineNumber, DUP2.SubProject.SubProject, DUP2.SubProject.ActivityNo);
+                    string message = string.Format(WELTADORValidationMessages.ExportTwoActError, TaskList.First(TL => TL.Text1.ToUpper() == duplicateActivity.SubProject.SubProject && TL.Text2.ToUpper() == duplicateActivity.SubProject.ActivityNo).OutlineNumber, duplicateActivity.SubProject.SubProject, duplicateActivity.SubProject.ActivityNo);
                     MessageBox.Show(message, Resources.MbTitleExport, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
                 }
@@ -407,14 +407,14 @@ namespace Weltador.Application.Prjmsp.Data
 
                     // A duplicate is the same pair of initials and Text1. Resources missing either
                     // one are not checked here.
-                    var DUP_RESO_ID = ResourceList.Where(RL => (!string.IsNullOrWhiteSpace(RL.Initials)) && (!string.IsNullOrWhiteSpace(RL.Text1)))
+                    var duplicateResource = ResourceList.Where(RL => (!string.IsNullOrWhiteSpace(RL.Initials)) && (!string.IsNullOrWhiteSpace(RL.Text1)))
                                   .GroupBy(RL => new { ResourceId = RL.Initials, Description = RL.Text1 })
                                   .Where(GRL => GRL.Count() > 1)
                                   .Select(GRL => new { Resources = GRL.Key }).FirstOrDefault();
 
-                    if(DUP_RESO_ID != null)
+                    if(duplicateResource != null)
                     {
-                        string message = string.Format(WELTADORValidationMessages.ExportResourceIdDuplicated, DUP_RESO_ID.Resources);
+                        string message = string.Format(WELTADORValidationMessages.ExportResourceIdDuplicated, duplicateResource.Resources);
                         MessageBox.Show(message, Resources.MbTitleExport, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         return false;
                     }

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 namespace Weltador.Application.Prjmsp.Data
 {
     /// <summary>
-    /// To validate msp file before project export..
+    /// To validate msp file before project import.
     /// </summary>
     internal static class ValidateImport
     {
@@ -53,17 +53,16 @@ namespace Weltador.Application.Prjmsp.Data
                 var validationResult = DialogResult.None;
                 // The existence check runs even for a blank id. The blank test below then decides
                 // the result.
-                System.Threading.Tasks.Task<bool> IsProjectExists = System.Threading.Tasks.Task.Run<bool>(() => utility.Weltador.IsProjectExsistInWELTADOR(projectId)); IsProjectExists.Wait(); bool PE = IsProjectExists.Result;
-                if (!string.IsNullOrWhiteSpace(projectId) && PE)
+                System.Threading.Tasks.Task<bool> projectExistsTask = System.Threading.Tasks.Task.Run<bool>(() => utility.Weltador.IsProjectExsistInWELTADOR(projectId)); projectExistsTask.Wait(); bool projectExists = projectExistsTask.Result;
+                if (!string.IsNullOrWhiteSpace(projectId) && projectExists)
                 {
-                    System.Threading.Tasks.Task Entire = System.Threading.Tasks.Task.Run(() => utility.Weltador.IsAccessExistForEntireProject(projectId)); Entire.Wait();
+                    System.Threading.Tasks.Task accessCheckTask = System.Threading.Tasks.Task.Run(() => utility.Weltador.IsAccessExistForEntireProject(projectId)); accessCheckTask.Wait();
                     var msProjectId = utility.Msp.GetMSProjectId();
                     // A plan without its own project id is accepted. A different id needs the
                     // user's confirmation, where Yes gives OK and No gives Retry.
                     if (!string.IsNullOrWhiteSpace(msProjectId) && !projectId.Equals(msProjectId))
                     {
-                        var result = DialogResult.None;
-                        result = MessageBox.Show(WELTADORValidationMessages.ImportMismatchProjectId, Resources.MbTitleImport, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                        var result = MessageBox.Show(WELTADORValidationMessages.ImportMismatchProjectId, Resources.MbTitleImport, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                         if (result == DialogResult.Yes)
                         {
                             validationResult = DialogResult.OK;
