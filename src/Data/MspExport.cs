@@ -202,7 +202,7 @@ namespace Weltador.Application.Prjmsp.Data
                     {
                         // The title is sent without the ".mpp" file extension wherever it occurs
                         // in the text.
-                        activeProject.Name = myApplication.ActiveProject.Title.ToString().Replace(".mpp", string.Empty);
+                        activeProject.Name = myApplication.ActiveProject.Title.ToString().Replace(Const.MSPROJECT_FILE_EXTENSION, string.Empty);
                     }
 
                     var utility = new WeltadorUtilities();
@@ -511,7 +511,7 @@ namespace Weltador.Application.Prjmsp.Data
                     //Inform the user that MS Project Data with Activity Resource Assignmnet insertion started.
                     worker.ReportProgress(0, Enums.ProgressState.ResourceAllocationsLoading);
 
-                    MSP.Resource tempResArgs = null;
+                    MSP.Resource assignedResource = null;
                     var processPercentage = 0.0;
                     var percentagePerActivity = 0.0;
                     if (activityTaskList != null && activityTaskList.Count() > 0)
@@ -616,9 +616,9 @@ namespace Weltador.Application.Prjmsp.Data
                                     // SingleOrDefault throws if two resources share a UniqueID. An
                                     // assignment whose resource is not in the list is skipped and
                                     // produces no INSERT row.
-                                    tempResArgs = msResourceList.SingleOrDefault(R => R.UniqueID == msAssignment.ResourceUniqueID);
+                                    assignedResource = msResourceList.SingleOrDefault(R => R.UniqueID == msAssignment.ResourceUniqueID);
 
-                                    if (tempResArgs != null)
+                                    if (assignedResource != null)
                                     {
                                         var resourceAssignment = new ResourceAssignment();
                                         resourceAssignment.ProjectId = projectID;
@@ -632,8 +632,8 @@ namespace Weltador.Application.Prjmsp.Data
                                             // planned quantity of 8.
                                             resourceAssignment.QtyPlanned = Convert.ToDouble(msAssignment.Work) / 60;
                                         }
-                                        resourceAssignment.ResourceId = tempResArgs.Initials.Trim();
-                                        resourceAssignment.ResourceTypeClient = tempResArgs.Text1;
+                                        resourceAssignment.ResourceId = assignedResource.Initials.Trim();
+                                        resourceAssignment.ResourceTypeClient = assignedResource.Text1;
 
                                         resourceAssignmentList.Add(resourceAssignment);
                                     }

@@ -35,9 +35,9 @@ namespace Weltador.Application.Prjmsp.Data
                 // back on here.
                 myApplication.ScreenUpdating = false;
 
-                WeltadorImport importFormWELTADOR = new WeltadorImport(information.ProjectId);
+                WeltadorImport importFromWELTADOR = new WeltadorImport(information.ProjectId);
                 utility.Msp.ApplyGanttChartView();
-                InsertProject(importFormWELTADOR, worker, e);
+                InsertProject(importFromWELTADOR, worker, e);
                 worker.ReportProgress(0, Globals.Enums.ProgressState.ProjectInfoLoaded);
 
                 // Default units are hours because durations and work from the import are given in
@@ -46,7 +46,7 @@ namespace Weltador.Application.Prjmsp.Data
 
                 if (information.IsResourcesChecked || information.IsResourceAllocationsChecked)
                 {
-                    InsertResources(information.IsResourcesChecked, importFormWELTADOR, utility, worker, e);
+                    InsertResources(information.IsResourcesChecked, importFromWELTADOR, utility, worker, e);
                 }
 
                 if (information.IsSubprojectStructureChecked)
@@ -60,21 +60,21 @@ namespace Weltador.Application.Prjmsp.Data
                     }
 
                     worker.ReportProgress(100, Globals.Enums.ProgressState.WaitingForServerResponse);
-                    List<MspTask> weltadorTasklist = importFormWELTADOR.GetTasksFromWELTADOR(worker, e);
+                    List<MspTask> weltadorTasklist = importFromWELTADOR.GetTasksFromWELTADOR(worker, e);
                     InsertTasks(weltadorTasklist, utility, worker, e);
                     if (information.IsResourceAllocationsChecked)
                     {
-                        ConnectResourcesToTask(utility, importFormWELTADOR, information.IsResourceActualHoursChecked, worker, e);
+                        ConnectResourcesToTask(utility, importFromWELTADOR, information.IsResourceActualHoursChecked, worker, e);
                     }
 
                     if (information.IsConstraintsChecked)
                     {
-                        SetConstraintsToTask(weltadorTasklist, utility, importFormWELTADOR, worker, e);
+                        SetConstraintsToTask(weltadorTasklist, utility, importFromWELTADOR, worker, e);
                     }
 
                     if (information.IsDependenciesChecked)
                     {
-                        ConnectPredecessorsTaskToTask(utility, importFormWELTADOR, worker, e);
+                        ConnectPredecessorsTaskToTask(utility, importFromWELTADOR, worker, e);
                     }
 
                     InsertProgress(weltadorTasklist, utility, worker, e);
@@ -104,7 +104,7 @@ namespace Weltador.Application.Prjmsp.Data
             }
         }
 
-        private void InsertProject(WeltadorImport importFormWELTADOR, BackgroundWorker worker, DoWorkEventArgs e)
+        private void InsertProject(WeltadorImport importFromWELTADOR, BackgroundWorker worker, DoWorkEventArgs e)
         {
             try
             {
@@ -114,7 +114,7 @@ namespace Weltador.Application.Prjmsp.Data
                     return;
                 }
 
-                Entities.Project weltadorProject = importFormWELTADOR.GetProjectFromWELTADOR(worker, e);
+                Entities.Project weltadorProject = importFromWELTADOR.GetProjectFromWELTADOR(worker, e);
                 if (weltadorProject != null)
                 {
                     myApplication.ActiveProject.Name = weltadorProject.ProjectId;
@@ -434,9 +434,9 @@ namespace Weltador.Application.Prjmsp.Data
                     // changing it can turn earlier tasks into summary tasks.
                     if (weltadorTask.OutlineLevel > 1)
                     {
-                        if (newTask.OutlineLevel != Convert.ToInt16(weltadorTask.OutlineLevel))
+                        if (newTask.OutlineLevel != weltadorTask.OutlineLevel)
                         {
-                            newTask.OutlineLevel = Convert.ToInt16(weltadorTask.OutlineLevel);
+                            newTask.OutlineLevel = weltadorTask.OutlineLevel;
                         }
                     }
                     else
@@ -530,9 +530,9 @@ namespace Weltador.Application.Prjmsp.Data
         }
 
         /// <summary>Inserts the resources.</summary>
-        /// <param name="importFormWELTADOR">The import form if.</param>
+        /// <param name="importFromWELTADOR">The import form if.</param>
         /// <param name="utility">The utility.</param>
-        private void InsertResources(bool importAllResources, WeltadorImport importFormWELTADOR, Utility utility, BackgroundWorker worker, DoWorkEventArgs e)
+        private void InsertResources(bool importAllResources, WeltadorImport importFromWELTADOR, Utility utility, BackgroundWorker worker, DoWorkEventArgs e)
         {
             try
             {
@@ -544,7 +544,7 @@ namespace Weltador.Application.Prjmsp.Data
                 }
 
                 worker.ReportProgress(100, Globals.Enums.ProgressState.WaitingForServerResponse);
-                List<Weltador.Application.Prjmsp.Entities.Resource> weltadorResourceList = importFormWELTADOR.GetResourcesFromWELTADOR(importAllResources, worker, e);
+                List<Weltador.Application.Prjmsp.Entities.Resource> weltadorResourceList = importFromWELTADOR.GetResourcesFromWELTADOR(importAllResources, worker, e);
 
                 worker.ReportProgress(0, Globals.Enums.ProgressState.ResourcesLoading);
 
@@ -572,7 +572,7 @@ namespace Weltador.Application.Prjmsp.Data
                 int incrementCount = 0;
                 Microsoft.Office.Interop.MSProject.Resource newMspResource = null;
 
-                List<Weltador.Application.Prjmsp.Entities.ResourceCost> weltadorResourceCostList = importFormWELTADOR.GetResourcesCostsFromWELTADOR(weltadorResourceList, worker, e);
+                List<Weltador.Application.Prjmsp.Entities.ResourceCost> weltadorResourceCostList = importFromWELTADOR.GetResourcesCostsFromWELTADOR(weltadorResourceList, worker, e);
                 foreach (Weltador.Application.Prjmsp.Entities.Resource weltadorResource in weltadorResourceList)
                 {
                     progressPercentage = progressPercentage + singleInsertPercentage;
@@ -629,8 +629,8 @@ namespace Weltador.Application.Prjmsp.Data
 
         /// <summary>Connects the resources to task.</summary>
         /// <param name="utility">The utility.</param>
-        /// <param name="importFormWELTADOR">The import form if.</param>
-        private static void ConnectResourcesToTask(Utility utility, WeltadorImport importFormWELTADOR, bool importResourceActualHours, BackgroundWorker worker, DoWorkEventArgs e)
+        /// <param name="importFromWELTADOR">The import form if.</param>
+        private static void ConnectResourcesToTask(Utility utility, WeltadorImport importFromWELTADOR, bool importResourceActualHours, BackgroundWorker worker, DoWorkEventArgs e)
         {
             try
             {
@@ -659,25 +659,25 @@ namespace Weltador.Application.Prjmsp.Data
                     }
                 }
 
-                List<ResourceAssignment> weltadorResourceList = importFormWELTADOR.GetResourcesConnectedFromWELTADOR(worker, e);
+                List<ResourceAssignment> weltadorResourceAssignmentList = importFromWELTADOR.GetResourcesConnectedFromWELTADOR(worker, e);
 
-                if (weltadorResourceList != null && weltadorResourceList.Count > 0)
+                if (weltadorResourceAssignmentList != null && weltadorResourceAssignmentList.Count > 0)
                 {
                     Dictionary<double, Microsoft.Office.Interop.MSProject.Task> taskDictionary = utility.Msp.GetActivityTaskDictionaryFromActivitySeq();
 
                     double progressPercentage = 0;
                     double singleInsertPercentage = 0;
-                    if (weltadorResourceList != null && weltadorResourceList.Count() > 0)
+                    if (weltadorResourceAssignmentList != null && weltadorResourceAssignmentList.Count() > 0)
                     {
-                        singleInsertPercentage = (100.0 / weltadorResourceList.Count());
+                        singleInsertPercentage = (100.0 / weltadorResourceAssignmentList.Count());
                     }
 
                     int incrementCount = 0;
-                    foreach (var weltadorResourceAssignment in weltadorResourceList)
+                    foreach (var weltadorResourceAssignment in weltadorResourceAssignmentList)
                     {
                         progressPercentage = progressPercentage + singleInsertPercentage;
                         incrementCount++;
-                        worker.ReportProgress(Convert.ToInt32(progressPercentage), incrementCount.ToString() + "/" + weltadorResourceList.Count.ToString());
+                        worker.ReportProgress(Convert.ToInt32(progressPercentage), incrementCount.ToString() + "/" + weltadorResourceAssignmentList.Count.ToString());
 
                         if (worker.CancellationPending)
                         {
@@ -741,8 +741,8 @@ namespace Weltador.Application.Prjmsp.Data
         /// <summary>Sets the constraints to task.</summary>
         /// <param name="weltadorTasklist">The weltador tasklist.</param>
         /// <param name="utility">The utility.</param>
-        /// <param name="importFormWELTADOR">The import form if.</param>
-        private static void SetConstraintsToTask(List<MspTask> weltadorTasklist, Utility utility, WeltadorImport importFormWELTADOR, BackgroundWorker worker, DoWorkEventArgs e)
+        /// <param name="importFromWELTADOR">The import form if.</param>
+        private static void SetConstraintsToTask(List<MspTask> weltadorTasklist, Utility utility, WeltadorImport importFromWELTADOR, BackgroundWorker worker, DoWorkEventArgs e)
         {
             try
             {
@@ -758,7 +758,7 @@ namespace Weltador.Application.Prjmsp.Data
 
                 // Only activities (with an ActivitySeq) qualify; an AsLateAsPossible one needs no
                 // date.
-                List<MspTask> weltadorActivityWithConstraintList = weltadorTasklist.Where(t => t.ActivitySeq.HasValue && ((!string.IsNullOrWhiteSpace(t.ConstraintTypeDb) && t.ConstraintDate.HasValue) || t.ConstraintTypeDb == "AsLateAsPossible")).ToList();
+                List<MspTask> weltadorActivityWithConstraintList = weltadorTasklist.Where(t => t.ActivitySeq.HasValue && ((!string.IsNullOrWhiteSpace(t.ConstraintTypeDb) && t.ConstraintDate.HasValue) || t.ConstraintTypeDb == Const.Constraint.AS_LATE_AS_POSSIBLE)).ToList();
 
                 double progressPercentage = 0;
                 double singleInsertPercentage = 0;
@@ -838,8 +838,8 @@ namespace Weltador.Application.Prjmsp.Data
 
         /// <summary>Connects the predecessors task to task.</summary>
         /// <param name="utility">The utility.</param>
-        /// <param name="importFormWELTADOR">The import form if.</param>
-        private void ConnectPredecessorsTaskToTask(Utility utility, WeltadorImport importFormWELTADOR, BackgroundWorker worker, DoWorkEventArgs e)
+        /// <param name="importFromWELTADOR">The import form if.</param>
+        private void ConnectPredecessorsTaskToTask(Utility utility, WeltadorImport importFromWELTADOR, BackgroundWorker worker, DoWorkEventArgs e)
         {
             try
             {
@@ -852,12 +852,11 @@ namespace Weltador.Application.Prjmsp.Data
                 worker.ReportProgress(100, Globals.Enums.ProgressState.WaitingForServerResponse);
 
                 Dictionary<double, Task> mspTaskDictionary = utility.Msp.GetActivityTaskDictionaryFromActivitySeq();
-                List<Task> mspTaskList = mspTaskDictionary.Values.ToList();
 
                 worker.ReportProgress(0, Globals.Enums.ProgressState.DependenciesLoading);
 
                 List<TaskDependency> mspDependencyList = utility.Msp.GetActivityTaskDependencyList();
-                List<Weltador.Application.Prjmsp.Entities.ActivityDependency> weltadorDependencyList = importFormWELTADOR.GetDependenciesFromWELTADOR(worker, e);
+                List<Weltador.Application.Prjmsp.Entities.ActivityDependency> weltadorDependencyList = importFromWELTADOR.GetDependenciesFromWELTADOR(worker, e);
 
                 #region Compare weltadorDependencyList vs mspDependencyList
                 // ToDictionary throws if the import holds the same predecessor-successor pair

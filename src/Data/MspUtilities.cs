@@ -42,19 +42,19 @@ namespace Weltador.Application.Prjmsp.Data
       {
          try
          {
-            bool recreateTable = false;
+            bool tableExists = false;
             foreach (string t in myApplication.ActiveProject.TaskTableList)
             {
                if (t.Equals(Properties.Resources.TableTitle))
                {
-                  recreateTable = true;
+                  tableExists = true;
                   break;
                }
             }
 
-            // The flag is true when the table already exists. In that case none of the column
-            // steps below run, so any edits a user made to the existing table are kept.
-            if (!recreateTable)
+            // When the table already exists, none of the column steps below run, so any edits a
+            // user made to the existing table are kept.
+            if (!tableExists)
             {
                // This first call creates the table with the task ID column. Each later call adds
                // one more column in call order, so the order of these calls is the column order on
@@ -491,7 +491,7 @@ namespace Weltador.Application.Prjmsp.Data
 
                // The finished table is copied from the active project to the global template so
                // other projects can use it. This step only runs after the table is first built.
-               myApplication.OrganizerMoveItem(PjOrganizer.pjTables, myApplication.ActiveProject.Name, "global.mpt", Properties.Resources.TableTitle, Type.Missing);
+               myApplication.OrganizerMoveItem(PjOrganizer.pjTables, myApplication.ActiveProject.Name, Globals.Const.TO_FILE_NAME, Properties.Resources.TableTitle, Type.Missing);
             }
 
             // The table is applied only when it is not already the current one, and this runs
@@ -781,7 +781,7 @@ namespace Weltador.Application.Prjmsp.Data
          {
             // Lag is treated as minutes and divided by 60. For example, 480 gives 8 hours and 90
             // gives 1.5 hours. A null or blank lag returns 0.
-            hours = (double)(Convert.ToDouble(msDependency.Lag) / 60);
+            hours = Convert.ToDouble(msDependency.Lag) / 60;
          }
          return hours;
       }
@@ -862,30 +862,30 @@ namespace Weltador.Application.Prjmsp.Data
       {
          try
          {
-            String propId = null;
+            String projectId = null;
 
             foreach (Task t in myApplication.ActiveProject.Tasks)
             {
                if (t != null && !string.IsNullOrWhiteSpace(t.Text5))
                {
-                  propId = t.Text5;
+                  projectId = t.Text5;
                   break;
                }
             }
 
-            if (string.IsNullOrWhiteSpace(propId))
+            if (string.IsNullOrWhiteSpace(projectId))
             {
                foreach (Resource r in myApplication.ActiveProject.Resources)
                {
                   if (r != null && !string.IsNullOrWhiteSpace(r.Text5))
                   {
-                     propId = r.Text5;
+                     projectId = r.Text5;
                      break;
                   }
                }
             }
 
-            return propId;
+            return projectId;
          }
          catch (Exception)
          {
@@ -934,7 +934,7 @@ namespace Weltador.Application.Prjmsp.Data
 
             foreach (CostRateTable crt in msResource.CostRateTables)
             {
-               if (crt.Name.Equals("A"))
+               if (crt.Name.Equals(Globals.Const.COST_RATE_TABLE_NAME))
                {
                   retVal = crt;
                   break;
