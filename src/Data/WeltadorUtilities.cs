@@ -17,16 +17,12 @@ namespace Weltador.Application.Prjmsp.Data
         {
             try
             {
-                Boolean response = false;
-
                 var param = new { projectId = projectID };
                 var checkResponse = EntityService<String>.CallUnboundFunction(EntityType.MspProject, "CheckSubProjectExist", param);
                 // The function returns its answer as text, which Convert.ToBoolean parses. Text
                 // other than "True" or "False" throws FormatException; a null response gives
                 // false.
-                response = Convert.ToBoolean(checkResponse);
-
-                return response;
+                return Convert.ToBoolean(checkResponse);
             }
             catch (Exception ex)
             {
@@ -40,13 +36,9 @@ namespace Weltador.Application.Prjmsp.Data
         {
             try
             {
-                Boolean response = false;
-
                 var param = new { projectId = projectID };
                 var checkResponse = EntityService<String>.CallUnboundFunction(EntityType.MspProject, "CheckProjectExist", param);
-                response = Convert.ToBoolean(checkResponse);
-
-                return response;
+                return Convert.ToBoolean(checkResponse);
             }
             catch (Exception ex)
             {
@@ -62,8 +54,7 @@ namespace Weltador.Application.Prjmsp.Data
             {
                 // The help address is built from the service connection string, so it follows
                 // whichever server the user signed in to.
-                String response = Services.Authentication.ODataConnectionInfo.ConnectionString + "/ifsdoc/documentation/en/";
-                return response;
+                return Services.Authentication.ODataConnectionInfo.ConnectionString + Globals.Const.HELP_URL;
             }
             catch (Exception ex)
             {
@@ -77,16 +68,13 @@ namespace Weltador.Application.Prjmsp.Data
         {
             try
             {
-                List<Project> response = new List<Project>();
                 IDictionary<string, string> filterDictionary = new Dictionary<string, string>();
                 filterDictionary.Add("ProjectId", filter.ProjectId);
                 filterDictionary.Add("Name", filter.Name);
                 filterDictionary.Add("Description", filter.Description);
                 // A null filter value is still added as a key. Passing null as the entity set name
                 // queries the project set directly.
-                response = EntityService<Project>.GetEntries(EntityType.WeltadorProject, filterDictionary, null, matchCase);
-
-                return response;
+                return EntityService<Project>.GetEntries(EntityType.WeltadorProject, filterDictionary, null, matchCase);
             }
             catch (Exception ex)
             {
@@ -119,9 +107,7 @@ namespace Weltador.Application.Prjmsp.Data
                 // +02:00, 10:00 becomes 12:00 with the Kind dropped.
                 DateTimeOffset offset = new DateTimeOffset(date);
                 offset += offset.Offset;
-                DateTime dt = offset.DateTime;
-                
-                return dt;
+                return offset.DateTime;
             }
             catch (Exception ex)
             {

@@ -110,11 +110,10 @@ namespace Weltador.Application.Prjmsp.Services
       /// </summary>
       private static string GetFilterString(IDictionary<string, string> filter, bool isCaseSensitive)
       {
-         string filterString = null;
          var filters = new List<string>();
          foreach (var f in filter)
          {
-            string filtertr;
+            string filterClause;
             var key = f.Key;
             var value = f.Value;
             var functionName = GetFilterFunction(f.Value);
@@ -130,18 +129,17 @@ namespace Weltador.Application.Prjmsp.Services
             value = value.Replace("'", "''");
             if (functionName == Enums.OdataFunction.eq.ToString())
             {
-               filtertr = key + " " + functionName + " '" + value + "'";
+               filterClause = key + " " + functionName + " '" + value + "'";
             }
             else
             {
                // Every % is removed, including any in the middle of the term, not just the
                // wildcard ends.
-               filtertr = functionName + "(" + key + ", '" + value.Replace("%", string.Empty) + "')";
+               filterClause = functionName + "(" + key + ", '" + value.Replace("%", string.Empty) + "')";
             }
-            filters.Add(filtertr);
+            filters.Add(filterClause);
          }
-         filterString = string.Join(" and ", filters);
-         return filterString;
+         return string.Join(" and ", filters);
       }
 
       /// <summary>

@@ -50,9 +50,9 @@ namespace Weltador.Application.Prjmsp.Services
          Odataclient = new ODataClient(OdataSettings);
       }
 
-      private void OnTraceHandler(string arg1, object[] arg2)
+      private void OnTraceHandler(string format, object[] args)
       {
-         System.Diagnostics.Debug.WriteLine(string.Format(arg1, arg2));
+         System.Diagnostics.Debug.WriteLine(string.Format(format, args));
       }
 
       /// <summary>
@@ -93,10 +93,7 @@ namespace Weltador.Application.Prjmsp.Services
 
       private string GetToken()
        {
-         string token = null;
-
-         token = ODataConnectionInfo.AccessToken;
-         return token;
+         return ODataConnectionInfo.AccessToken;
        }
 
       public string GetEnvironmentUrl()
@@ -111,7 +108,6 @@ namespace Weltador.Application.Prjmsp.Services
       /// </summary>
       public string GetServiceUrl(Enums.EntityType entity)
       {
-         string serviceUrl = null;
          string serviceName = null;
 
          if (entity == Enums.EntityType.WeltadorProject)
@@ -151,9 +147,8 @@ namespace Weltador.Application.Prjmsp.Services
             serviceName = Enums.WeltadorService.MspIntegration.ToString();
          }
 
-         serviceName = serviceName + ".svc";
-         serviceUrl = "/int/ifsapplications/projection/v1/" + serviceName;
-         return serviceUrl;
+         serviceName = serviceName + Const.OdataSettings.SVC_EXT;
+         return Const.OdataSettings.INT_PATH + serviceName;
       }
    }
 }

@@ -32,7 +32,7 @@ namespace Weltador.Application.Prjmsp.Services.Authentication
 			if (ex is Simple.OData.Client.WebRequestException)
 			{
 				var wex = (Simple.OData.Client.WebRequestException)ex;
-				string response = Convert.ToString(wex.Response);
+				string response = wex.Response;
 
 				//runs if the response carries error details
 				if (response.Contains("details"))
@@ -49,11 +49,11 @@ namespace Weltador.Application.Prjmsp.Services.Authentication
 					return output.Remove(output.Length-1);
 				}
 				else
-					return Convert.ToString(wex.Response);
+					return wex.Response;
 			}
 
 
-			return Convert.ToString(ex.Message);
+			return ex.Message;
 		}
 
 		public string GetExceptionType()

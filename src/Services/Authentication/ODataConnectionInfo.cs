@@ -231,10 +231,10 @@ namespace Weltador.Application.Prjmsp.Services.Authentication
          }
          try
          {
-            OdataLogin oManager = new OdataLogin(ConnectionString);
+            OdataLogin server = new OdataLogin(ConnectionString);
             // Any refresh failure is stored for GetException and ends the loop, so no further
             // refresh happens until the next login.
-            oManager.RefreshAccessToken(refreshToken);
+            server.RefreshAccessToken(refreshToken);
          }
          catch (Exception ex)
          {
