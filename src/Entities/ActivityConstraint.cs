@@ -1,4 +1,5 @@
 using System;
+using Weltador.Application.Prjmsp.Globals;
 using Microsoft.Office.Interop.MSProject;
 
 namespace Weltador.Application.Prjmsp.Entities
@@ -38,27 +39,27 @@ namespace Weltador.Application.Prjmsp.Entities
       {
          if (type == PjConstraint.pjSNET)
          {
-            ConstraintType = "START_NOT_EARLIER_THAN";
+            ConstraintType = Const.WeltadorConstraint.START_NOT_EARLIER_THAN;
             ConstraintDate = date;
          }
          else if (type == PjConstraint.pjFNLT)
          {
-            ConstraintType = "END_NOT_LATER_THAN";
+            ConstraintType = Const.WeltadorConstraint.END_NOT_LATER_THAN;
             ConstraintDate = date;
          }
          else if (type == PjConstraint.pjMSO)
          {
-            ConstraintType = "MUST_START_ON";
+            ConstraintType = Const.WeltadorConstraint.MUST_START_ON;
             ConstraintDate = date;
          }
          else if (type == PjConstraint.pjMFO)
          {
-            ConstraintType = "MUST_END_ON";
+            ConstraintType = Const.WeltadorConstraint.MUST_END_ON;
             ConstraintDate = date;
          }
          else if (type == PjConstraint.pjALAP)
          {
-            ConstraintType = "AS_LATE_AS_POSSIBLE";
+            ConstraintType = Const.WeltadorConstraint.AS_LATE_AS_POSSIBLE;
             // The date is stored even for as-late-as-possible, which carries no date in MS
             // Project.
             ConstraintDate = date;

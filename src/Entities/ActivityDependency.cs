@@ -1,4 +1,5 @@
 using System;
+using Weltador.Application.Prjmsp.Globals;
 using Microsoft.Office.Interop.MSProject;
 
 namespace Weltador.Application.Prjmsp.Entities
@@ -43,7 +44,7 @@ namespace Weltador.Application.Prjmsp.Entities
       internal string DependencyType { get; private set; }
 
       /// <summary>
-      /// Database spelling of the link type, such as "FINISH_TO_START".
+      /// Database spelling of the link type, such as Const.Dependency.FINISH_TO_START.
       /// </summary>
       internal string DependencyTypeDb { get; private set; }
 
@@ -64,19 +65,19 @@ namespace Weltador.Application.Prjmsp.Entities
          DependencyTypeDb = DBvalue;
          if (!String.IsNullOrWhiteSpace(DBvalue))
          {
-            if (DBvalue.Equals("FINISH_TO_FINISH"))
+            if (DBvalue.Equals(Const.Dependency.FINISH_TO_FINISH))
             {
                MspDependencyType = PjTaskLinkType.pjFinishToFinish;
             }
-            else if (DBvalue.Equals("FINISH_TO_START"))
+            else if (DBvalue.Equals(Const.Dependency.FINISH_TO_START))
             {
                MspDependencyType = PjTaskLinkType.pjFinishToStart;
             }
-            else if (DBvalue.Equals("START_TO_FINISH"))
+            else if (DBvalue.Equals(Const.Dependency.START_TO_FINISH))
             {
                MspDependencyType = PjTaskLinkType.pjStartToFinish;
             }
-            else if (DBvalue.Equals("START_TO_START"))
+            else if (DBvalue.Equals(Const.Dependency.START_TO_START))
             {
                MspDependencyType = PjTaskLinkType.pjStartToStart;
             }
@@ -91,19 +92,19 @@ namespace Weltador.Application.Prjmsp.Entities
          MspDependencyType = dependencyType;
          if (dependencyType == PjTaskLinkType.pjFinishToFinish)
          {
-            DependencyTypeDb = "FINISH_TO_FINISH";
+            DependencyTypeDb = Const.Dependency.FINISH_TO_FINISH;
          }
          else if (dependencyType == PjTaskLinkType.pjFinishToStart)
          {
-            DependencyTypeDb = "FINISH_TO_START";
+            DependencyTypeDb = Const.Dependency.FINISH_TO_START;
          }
          else if (dependencyType == PjTaskLinkType.pjStartToFinish)
          {
-            DependencyTypeDb = "START_TO_FINISH";
+            DependencyTypeDb = Const.Dependency.START_TO_FINISH;
          }
          else if (dependencyType == PjTaskLinkType.pjStartToStart)
          {
-            DependencyTypeDb = "START_TO_START";
+            DependencyTypeDb = Const.Dependency.START_TO_START;
          }
          DependencyType = DependencyTypeDb;
       }

@@ -1,5 +1,6 @@
 using Microsoft.Office.Interop.MSProject;
 using System;
+using Weltador.Application.Prjmsp.Globals;
 
 namespace Weltador.Application.Prjmsp.Entities
 {
@@ -126,23 +127,23 @@ namespace Weltador.Application.Prjmsp.Entities
             {
                 if (!string.IsNullOrWhiteSpace(this.ConstraintTypeDb))
                 {
-                    if (this.ConstraintTypeDb == "StartNotEarlierThan")
+                    if (this.ConstraintTypeDb == Const.Constraint.START_NOT_EARLIER_THAN)
                     {
                         return PjConstraint.pjSNET;
                     }
-                    else if (this.ConstraintTypeDb == "EndNotLaterThan")
+                    else if (this.ConstraintTypeDb == Const.Constraint.END_NOT_LATER_THAN)
                     {
                         return PjConstraint.pjFNLT;
                     }
-                    else if (this.ConstraintTypeDb == "MustStartOn")
+                    else if (this.ConstraintTypeDb == Const.Constraint.MUST_START_ON)
                     {
                         return PjConstraint.pjMSO;
                     }
-                    else if (this.ConstraintTypeDb == "MustEndOn")
+                    else if (this.ConstraintTypeDb == Const.Constraint.MUST_END_ON)
                     {
                         return PjConstraint.pjMFO;
                     }
-                    else if (this.ConstraintTypeDb == "AsLateAsPossible")
+                    else if (this.ConstraintTypeDb == Const.Constraint.AS_LATE_AS_POSSIBLE)
                     {
                         return PjConstraint.pjALAP;
                     }

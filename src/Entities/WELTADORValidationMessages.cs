@@ -1,4 +1,5 @@
 using System;
+using Weltador.Application.Prjmsp.Globals;
 using System.Linq.Expressions;
 
 namespace Weltador.Application.Prjmsp.Entities
@@ -12,42 +13,42 @@ namespace Weltador.Application.Prjmsp.Entities
    internal static class WELTADORValidationMessages
    {
       //Hard coded validation errors when performing import or export
-      internal static string ErrorActiveProjectNotSaved { get { return Weltador.Application.Prjmsp.Properties.Resources.ErrorActiveProjectNotSaved.Replace ( "\\r\\n", "\r\n" ); } }
+      internal static string ErrorActiveProjectNotSaved { get { return Weltador.Application.Prjmsp.Properties.Resources.ErrorActiveProjectNotSaved.Replace(Const.NEW_LINE_DISABLED, Const.NEW_LINE); } }
 
       //Hard coded validation errors when performen export with wrong data
-      internal static string ExportErrorNothingToExport { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportErrorNothingToExport.Replace ( "\\r\\n", "\r\n" ); } }
-      internal static string ExportFillinSubProjectId { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportFillinSubProjectId.Replace ( "\\r\\n", "\r\n" ); } }
-      internal static string ExportNeedCorrectSubProject { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportNeedCorrectSubProject.Replace ( "\\r\\n", "\r\n" ); } }
-      internal static string ExportNeedResourceDescription { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportNeedResourceDescription.Replace ( "\\r\\n", "\r\n" ); } }
-      internal static string ExportNeedTask { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportNeedTask.Replace ( "\\r\\n", "\r\n" ); } }
-      internal static string ExportNeedResources { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportNeedResources.Replace ( "\\r\\n", "\r\n" ); } }
-      internal static string ExportNeedTaskDescription { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportNeedTaskDescription.Replace ( "\\r\\n", "\r\n" ); } }
-      internal static string ExportNeedSubProjectId { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportNeedSubProjectId.Replace ( "\\r\\n", "\r\n" ); } }
-      internal static string ExportSubProjError { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportSubProjError.Replace ( "\\r\\n", "\r\n" ); } }
-      internal static string ExportTwoActError { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportTwoActError.Replace ( "\\r\\n", "\r\n" ); } }
-      internal static string ExportTwoSubError { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportTwoSubError.Replace ( "\\r\\n", "\r\n" ); } }
-      internal static string ExportUseWeltadorTable { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportUseWeltadorTable.Replace ( "\\r\\n", "\r\n" ); } }
-      internal static string ExportValidateProject { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportValidateProject.Replace ( "\\r\\n", "\r\n" ); } }
-      internal static string ExportSubProjectCorrectOutline { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportSubProjectCorrectOutline.Replace ( "\\r\\n", "\r\n" ); } }
-      internal static string ExportSubProjectReview { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportSubProjectReview.Replace ( "\\r\\n", "\r\n" ); } }
-      internal static string ExportActivityLongError { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportActivityLongError.Replace ( "\\r\\n", "\r\n" ); } }
-      internal static string ExportSubProjectLongError { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportSubProjectLongError.Replace ( "\\r\\n", "\r\n" ); } }
-      internal static string ExportResourceIdDuplicated { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportResourceIdDuplicated.Replace("\\r\\n", "\r\n"); } }
+      internal static string ExportErrorNothingToExport { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportErrorNothingToExport.Replace(Const.NEW_LINE_DISABLED, Const.NEW_LINE); } }
+      internal static string ExportFillinSubProjectId { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportFillinSubProjectId.Replace(Const.NEW_LINE_DISABLED, Const.NEW_LINE); } }
+      internal static string ExportNeedCorrectSubProject { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportNeedCorrectSubProject.Replace(Const.NEW_LINE_DISABLED, Const.NEW_LINE); } }
+      internal static string ExportNeedResourceDescription { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportNeedResourceDescription.Replace(Const.NEW_LINE_DISABLED, Const.NEW_LINE); } }
+      internal static string ExportNeedTask { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportNeedTask.Replace(Const.NEW_LINE_DISABLED, Const.NEW_LINE); } }
+      internal static string ExportNeedResources { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportNeedResources.Replace(Const.NEW_LINE_DISABLED, Const.NEW_LINE); } }
+      internal static string ExportNeedTaskDescription { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportNeedTaskDescription.Replace(Const.NEW_LINE_DISABLED, Const.NEW_LINE); } }
+      internal static string ExportNeedSubProjectId { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportNeedSubProjectId.Replace(Const.NEW_LINE_DISABLED, Const.NEW_LINE); } }
+      internal static string ExportSubProjError { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportSubProjError.Replace(Const.NEW_LINE_DISABLED, Const.NEW_LINE); } }
+      internal static string ExportTwoActError { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportTwoActError.Replace(Const.NEW_LINE_DISABLED, Const.NEW_LINE); } }
+      internal static string ExportTwoSubError { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportTwoSubError.Replace(Const.NEW_LINE_DISABLED, Const.NEW_LINE); } }
+      internal static string ExportUseWeltadorTable { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportUseWeltadorTable.Replace(Const.NEW_LINE_DISABLED, Const.NEW_LINE); } }
+      internal static string ExportValidateProject { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportValidateProject.Replace(Const.NEW_LINE_DISABLED, Const.NEW_LINE); } }
+      internal static string ExportSubProjectCorrectOutline { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportSubProjectCorrectOutline.Replace(Const.NEW_LINE_DISABLED, Const.NEW_LINE); } }
+      internal static string ExportSubProjectReview { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportSubProjectReview.Replace(Const.NEW_LINE_DISABLED, Const.NEW_LINE); } }
+      internal static string ExportActivityLongError { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportActivityLongError.Replace(Const.NEW_LINE_DISABLED, Const.NEW_LINE); } }
+      internal static string ExportSubProjectLongError { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportSubProjectLongError.Replace(Const.NEW_LINE_DISABLED, Const.NEW_LINE); } }
+      internal static string ExportResourceIdDuplicated { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportResourceIdDuplicated.Replace(Const.NEW_LINE_DISABLED, Const.NEW_LINE); } }
       /// <summary>
       /// The same conversion applies to messages whose names mark them as warnings rather than
       /// errors.
       /// </summary>
-      internal static string ExportWarningProjectDateChange { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportWarningProjectDateChange.Replace("\\r\\n", "\r\n"); } }
+      internal static string ExportWarningProjectDateChange { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportWarningProjectDateChange.Replace(Const.NEW_LINE_DISABLED, Const.NEW_LINE); } }
 
       //Hard coded validation errors when performing import with wrong project
-      internal static string ImportErrorProjectId { get { return Weltador.Application.Prjmsp.Properties.Resources.ImportErrorProjectId.Replace("\\r\\n", "\r\n"); } }
-      internal static string ImportMismatchProjectId { get { return Weltador.Application.Prjmsp.Properties.Resources.ImportMismatchProjectId.Replace("\\r\\n", "\r\n"); } }
+      internal static string ImportErrorProjectId { get { return Weltador.Application.Prjmsp.Properties.Resources.ImportErrorProjectId.Replace(Const.NEW_LINE_DISABLED, Const.NEW_LINE); } }
+      internal static string ImportMismatchProjectId { get { return Weltador.Application.Prjmsp.Properties.Resources.ImportMismatchProjectId.Replace(Const.NEW_LINE_DISABLED, Const.NEW_LINE); } }
 
       //Hard coded validation errors when getting sub project structure from WELTADOR
-      internal static string SearchProjectError { get { return Weltador.Application.Prjmsp.Properties.Resources.SearchProjectError.Replace("\\r\\n", "\r\n"); } }
+      internal static string SearchProjectError { get { return Weltador.Application.Prjmsp.Properties.Resources.SearchProjectError.Replace(Const.NEW_LINE_DISABLED, Const.NEW_LINE); } }
 
       //Hard coded validation errors when getting project from WELTADOR
-      internal static string ExportProjNotExistsWeltador { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportProjNotExistsWeltador.Replace("\\r\\n", "\r\n"); } }
+      internal static string ExportProjNotExistsWeltador { get { return Weltador.Application.Prjmsp.Properties.Resources.ExportProjNotExistsWeltador.Replace(Const.NEW_LINE_DISABLED, Const.NEW_LINE); } }
       
    }
 }

@@ -330,7 +330,7 @@ namespace Weltador.Application.Prjmsp.Forms
                                 // The resource text holds literal backslash-r-backslash-n
                                 // sequences, which are turned into real line breaks before the
                                 // detail is appended on a new line.
-                                weltadorResourceDeletedInfo = Resources.ExportWarningNotWeltadorResource.Replace("\\r\\n", "\r\n") + "\r\n" + weltadorResourceDeletedInfo;
+                                weltadorResourceDeletedInfo = Resources.ExportWarningNotWeltadorResource.Replace(Const.NEW_LINE_DISABLED, Const.NEW_LINE) + Const.NEW_LINE + weltadorResourceDeletedInfo;
                                 MessageBox.Show(weltadorResourceDeletedInfo, Resources.Message, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             }
 
