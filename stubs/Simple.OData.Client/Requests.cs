@@ -291,7 +291,7 @@ namespace Simple.OData.Client
             }
             else
             {
-               result.Append('%').Append(((int)b).ToString("X2"));
+               result.Append('%').Append(b.ToString("X2"));
             }
          }
          return result.ToString();

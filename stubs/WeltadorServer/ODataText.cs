@@ -265,7 +265,6 @@ namespace WeltadorServer
                Expect(tokens, ref pos, ",");
                string value = Literal(tokens, ref pos) ?? string.Empty;
                Expect(tokens, ref pos, ")");
-               string name = function;
                return row =>
                {
                   string field = operand(row);
@@ -273,11 +272,11 @@ namespace WeltadorServer
                   {
                      return false;
                   }
-                  if (name == "contains")
+                  if (function == "contains")
                   {
                      return field.IndexOf(value, StringComparison.Ordinal) >= 0;
                   }
-                  return name == "startswith" ? field.StartsWith(value, StringComparison.Ordinal) : field.EndsWith(value, StringComparison.Ordinal);
+                  return function == "startswith" ? field.StartsWith(value, StringComparison.Ordinal) : field.EndsWith(value, StringComparison.Ordinal);
                };
             }
          }

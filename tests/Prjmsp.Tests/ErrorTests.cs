@@ -63,9 +63,9 @@ namespace Prjmsp.Tests
          Assert.Equal(typeof(WebRequestException).FullName, wrapper.GetCurrentExceptionType());
          Assert.False(wrapper.MoveInner());
 
-         var server = new ExceptionWrapper(((AggregateException)ServerRefusal()).InnerException);
-         Assert.StartsWith("PROJECT_ACCESS:ProjectAccess: You do not have access", server.GetExceptionMessage());
-         Assert.Contains("\"details\"", server.GetDebugTraceMessage());
+         var serverError = new ExceptionWrapper(ServerRefusal().InnerException);
+         Assert.StartsWith("PROJECT_ACCESS:ProjectAccess: You do not have access", serverError.GetExceptionMessage());
+         Assert.Contains("\"details\"", serverError.GetDebugTraceMessage());
       }
 
       [Fact]

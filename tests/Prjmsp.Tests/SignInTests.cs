@@ -62,10 +62,9 @@ namespace Prjmsp.Tests
          using (var server = new TestServer())
          {
             server.SignIn();
-            string url = server.Url;
             ODataConnectionInfo.autoRefreshToken();
             ODataConnectionInfo.LogoutUser();
-            ODataConnectionInfo.ConnectionString = url;
+            ODataConnectionInfo.ConnectionString = server.Url;
             Assert.Throws<AggregateException>(() => ProjectExists());
          }
       }
